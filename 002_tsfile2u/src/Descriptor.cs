@@ -7,6 +7,14 @@ namespace tsfile2u
 	/// </summary>
 	internal class Descriptor
 	{
+		/// <summary>
+		/// 記述子タグ
+		/// </summary>
+		internal static class DescriptorType
+		{
+			internal const byte stream_identification_descriptor = 0x52;
+		}
+
 		internal byte	descriptor_tag;
 		internal byte	descriptor_length;
 		internal byte[]	descriptor_data;

@@ -9,6 +9,34 @@ namespace tsfile2u
 	internal class TsPacket
 	{
 		/// <summary>
+		/// 規定のPID
+		/// </summary>
+		internal enum PID : int
+		{
+			PAT = 0x0000,
+			CAT = 0x0001,
+			NIT = 0x0010,
+			SDT = 0x0011,
+			EIT0 = 0x0012,
+			RST = 0x0013,
+			TOT = 0x0014,
+			DCT = 0x0017,
+			DIT = 0x001E,
+			SIT = 0x001F,
+			ERT = 0x0021,
+			PCAT = 0x0022,
+			SDTT = 0x0023,
+			BIT = 0x0024,
+			NBIT = 0x0025,
+			EIT1 = 0x0026,
+			EIT2 = 0x0027,
+			SDTT2 = 0x0028,
+			H_CDT = 0x0029,
+			MULTI_FRAME = 0x002F,
+			NULL = 0x1FFF,
+		}
+
+		/// <summary>
 		/// PCRをlongで取得する
 		/// 正常に取得できなかった場合は取得できなかった理由を含む負の値を返す
 		/// </summary>
