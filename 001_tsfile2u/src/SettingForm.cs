@@ -9,6 +9,43 @@ namespace tsfile2u
 {
     public partial class SettingForm : Form
     {
+        static readonly string DEFAULT_INI_PATH = Path.ChangeExtension(Application.ExecutablePath, ".ini");
+
+        // 設定値（画面の状態と合わせて保持する）
+        internal int send_type = 0;
+        internal int read_type = 0;
+        internal int resume_mode = 0;
+
+        // 実行中の状態
+        internal string resume_file = "";
+        internal string now_plaing_file = "";
+        internal bool plaing = false;
+        private int last_sort_column = -1;
+
+        private ArrayList aryResumeList = new ArrayList();
+        private Hashtable hshExtension = new Hashtable();
+        private Hashtable hshServiceName = new Hashtable();
+        private Hashtable hshServiceNameOnlyService = new Hashtable();
+        private string service_csv;
+        private string ini_path;
+
+        // プレイリスト・リモートファイル画面の位置と大きさ
+        internal string last_remote_folder = "";
+        internal System.Drawing.Point PlayListFormPosition;
+        internal int PlayListFormWidth, PlayListFormHeight;
+        internal int PlayListNameColumn = 200, PlayListDateColumn = 130, PlayListSizeColumn = 100, PlayListTimeColumn = 60;
+        internal System.Drawing.Point RemoteFileFormPosition;
+        internal int RemoteFileFormWidth = 528, RemoteFileFormHeight = 346;
+        internal int RemoteFileNameColumn = 200, RemoteFileDateColumn = 130, RemoteFileSizeColumn = 100, RemoteFileTimeColumn = 60;
+
+        public SettingForm(string ini_path)
+        {
+            InitializeComponent();
+            this.ini_path = ini_path;
+            this.service_csv = Path.ChangeExtension(ini_path, ".csv");
+            this.hshExtension[".ts"] = ExtensionType.MPEG2TS.ToString();
+        }
+
         // 送信メソッドおよびViewアプリ設定
 
         private void chkSendKey2ViewApp_CheckedChanged(object sender, EventArgs e)
@@ -467,14 +504,35 @@ namespace tsfile2u
             return "";
         }
 
+        #region 録画中だったらresumeするための
+        /// <summary>
+        /// Pairs a file path with a resume position in seconds, so a file still being recorded can
+        /// be processed later.
+        /// </summary>
+        private class clsResume
+        {
+            public clsResume()
+            {
+            }
+            internal int resume_sec = 0;
+            internal string filepath = "";
+        }
+        #endregion
+
+        #region 変換対象拡張子のenum
+
         internal enum ExtensionType
         {
+            /// <summary>
+            /// NONE is the first member, so an unset ExtensionType defaults to it.
+            /// </summary>
             NONE,
-            SEND_TSFILE,
-            CHECK_HASH,
-            CHECK_HASH_THEN_SEND,
-            CAPTURE
+            MPEG2TS,
+            SJIS_TEXT,
+            UTF8_TEXT,
         }
+
+        #endregion
 
         internal ExtensionType getExtensionType(string extension)
         {
@@ -759,6 +817,42 @@ namespace tsfile2u
                 }
             }
         }
+
+        // 読込・送信方法の選択
+
+        internal TsReader.SendTotType send_tot_type = TsReader.SendTotType.NO_CHANGE;
+        internal bool change_form = false;
+
+        private void rdbFile_CheckedChanged(object sender, EventArgs e) { read_type = 0; }
+        private void rdbServer_CheckedChanged(object sender, EventArgs e) { read_type = 1; }
+        private void rdbUDP_CheckedChanged(object sender, EventArgs e) { send_type = 0; }
+        private void rdbBonDriverTCP_CheckedChanged(object sender, EventArgs e) { send_type = 1; }
+        private void rdbBonDriverPipe_CheckedChanged(object sender, EventArgs e) { send_type = 2; }
+        private void rdbFileWrite_CheckedChanged(object sender, EventArgs e) { send_type = 3; }
+        private void rdbSendTotType_NoChange_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.NO_CHANGE; }
+        private void rdbSendTotType_NoSend_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.NO_SEND; }
+        private void rdbSendTotType_Change2Pctime_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.CHANGE_TOT_PC_TIME; }
+        private void rdbServer2Client_CheckedChanged(object sender, EventArgs e) { }
+        private void rdbServer2Direct_CheckedChanged(object sender, EventArgs e) { }
+
+        internal void saveSetting() { }
+        private void btnOk_Click(object sender, EventArgs e) { }
+        private void btnCancel_Click(object sender, EventArgs e) { }
+        private void btnEasyMode_Click(object sender, EventArgs e) { }
+        private void SettingForm_Shown(object sender, EventArgs e) { }
+        private void tabControl1_DrawItem(object sender, DrawItemEventArgs e) { }
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void nudSeekbarSecond_ValueChanged(object sender, EventArgs e) { }
+        private void btnBWTHelper_Click(object sender, EventArgs e) { }
+        private void btnSelectViewPipe_Click(object sender, EventArgs e) { }
+        private void btnSelectViewTcp_Click(object sender, EventArgs e) { }
+        private void btnSelectViewUdp_Click(object sender, EventArgs e) { }
+        private void btnGetWindowRect_Click(object sender, EventArgs e) { }
+        private void btnAddEvent_Click(object sender, EventArgs e) { }
+        private void btnDelEvent_Click(object sender, EventArgs e) { }
+        private void btnUpdateEvent_Click(object sender, EventArgs e) { }
+        private void cmbApp_SelectedIndexChanged(object sender, EventArgs e) { }
+        private void lstEventKeys_SelectedIndexChanged(object sender, EventArgs e) { }
 
         protected override void Dispose(bool disposing)
         {

@@ -114,7 +114,7 @@ namespace tsfile2u
                 is_closing = false;
                 if (connecter == null)
                 {
-                    if (access_key.Length == 0) { showError("アクセスキーが設定されていません。"); return -1; }
+                    if (access_key.Length == 0) { showError("アクセスキーが設定されていません。", null); return -1; }
 
                     //入力されたサーバー接続
                     try
@@ -135,7 +135,7 @@ namespace tsfile2u
                     TcpReadData res = request(TsTcpClientServer.CONNECT_TYPE.ACCESSKEY_CHECK, access_key);
                     if (res.Type == TsTcpClientServer.CONNECT_TYPE.SERVER_ERROR)
                     {
-                        showError(res.ErrorString);
+                        showError(res.ErrorString, null);
                         closeConnect(true);
                         return -1;
                     }
@@ -260,7 +260,7 @@ namespace tsfile2u
                     TcpReadData res = request(TsTcpClientServer.CONNECT_TYPE.TRANSFER_MODE, data);
                     if (!res.IsError)
                         return true;
-                    showError(res.GetString());
+                    showError(res.GetString(), null);
                 }
             }
 
@@ -428,13 +428,13 @@ namespace tsfile2u
 
                 if (!open())
                 {
-                    showError("ファイルオープンエラー");
+                    showError("ファイルオープンエラー", null);
                     flag = false;
                 }
 
                 if (!sender.open())
                 {
-                    showError("送信先接続エラー");
+                    showError("送信先接続エラー", null);
                     flag = false;
                 }
 
@@ -898,6 +898,22 @@ namespace tsfile2u
                 else
                     return null;
             }
+        }
+
+        /// <summary>
+        /// サーバーから受信するので、ファイル位置の移動は使わない
+        /// </summary>
+        protected override long seek(long seek)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// サーバーから受信するので、指定位置の読み込みは使わない（空は読み込み失敗）
+        /// </summary>
+        protected override byte[] readArea(long seek, int size)
+        {
+            return new byte[0];
         }
 
         protected override void clearBuffer()

@@ -44,6 +44,10 @@ namespace tsfile2u
             CLOSE_FILE = 13,
             CLOSE_CONNECT = 14,
             ALIVE = 15,
+            ACCESSKEY_CHECK = SERVER_CONNECT, /* 認証はSERVER_CONNECTで送る */
+            SEEK_TRIGGER = SEEK_SEC,
+            TIMEOUT = 0xFE,     /* 送信失敗（ローカルのみ） */
+            NO_RESPONSE = 0xFF, /* 応答なし（ローカルのみ） */
         };
 
         internal TcpClient tcp_client;

@@ -42,6 +42,10 @@ namespace tsfile2u
             CLOSE_FILE = 0x0D,
             CLOSE_CONNECT = 0x0E,
             ALIVE = 0x0F,
+            ACCESSKEY_CHECK = SERVER_CONNECT, /* 認証はSERVER_CONNECTで送る */
+            SEEK_TRIGGER = SEEK_SEC,
+            TIMEOUT = 0xFE,     /* 送信失敗（ローカルのみ） */
+            NO_RESPONSE = 0xFF, /* 応答なし（ローカルのみ） */
         }
 
         const byte SYNC_BYTE = 0x49;
