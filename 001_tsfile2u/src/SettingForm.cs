@@ -20,6 +20,7 @@ namespace tsfile2u
         internal string resume_file = "";
         internal string now_plaing_file = "";
         internal bool plaing = false;
+        internal System.Diagnostics.Process viewProcess = null;
         private int last_sort_column = -1;
 
         private ArrayList aryResumeList = new ArrayList();
