@@ -126,7 +126,7 @@ namespace tsfile2u
                     // The section goes on in later packets.
                     return true;
                 }
-                sec_start += this.data.Length+ this.header.section_header_length;
+                sec_start += this.data.Length+ this.header.section_header_length + 4; // + CRC32
             } while (sec_start < end && data[sec_start] != 0xff);
             return update;
 

@@ -142,7 +142,7 @@ namespace tsfile2u
               /* root_dirが1個の場合 */
               DirectoryInfo tdinfo = new DirectoryInfo(root_dirs[0].path);
               open_dir = tdinfo.FullName;
-              now_open_dir4remote = tdinfo.Name + "::";
+              now_open_dir4remote = root_dirs[0].alias + "::";
             }
             else if (root_dirs.Length == 0)
             {

@@ -694,13 +694,10 @@ namespace tsfile2u
 			return (b>>4)*10 + (b&0xf);
 		}
 		private static uint date2mjd(DateTime date){
-			return (uint)((Math.Ceiling(365.25 * (date.Year)))
-				+   (Math.Ceiling((date.Year) / 400.0))
-				- 	(Math.Ceiling((date.Year) / 100.0))
-				+	(Math.Ceiling(30.59 * ((date.Month) - 2)))
-				+	(date.Day)
-				- 678912.0
-			);
+			// January and February count as months 13 and 14 of the previous year.
+			int year = (date.Month <= 2) ? date.Year - 1 : date.Year;
+			int month = (date.Month <= 2) ? date.Month + 12 : date.Month;
+			return (uint)((int)(365.25 * year) + year / 400 - year / 100 + (int)(30.59 * (month - 2)) + date.Day - 678912);
 		}
 
 		/// <summary>

@@ -99,7 +99,7 @@ namespace tsfile2u
 			if( dirs.Length >= 2 )
 			{
 				// Only the last "::" segment is joined to the root.
-				string joined = Path.Combine( root_dir.path, dirs[dirs.Length-1] );
+				string joined = Path.Combine( root_dir.path, dirs[dirs.Length-1].Replace('\\', Path.DirectorySeparatorChar) );
 				if (isInsideDirectory(root_dir.path, joined) == false)
 				{
 					return null;
