@@ -42,7 +42,7 @@ namespace tsfile2u
 					fInfo = new FileInfo(this.FullName);
 					// The playing time is computed again only when the file size or write time has
 					// changed, or no valid value is cached yet.
-					if( movie_sec < 0 || last_size != fInfo.Length || this.last_update_time != this.LastUpdateTime ){
+					if( movie_sec <= 0 || last_size != fInfo.Length || this.last_update_time != this.LastUpdateTime ){
 						this.last_size			= fInfo.Length;
 						this.last_update_time	= this.LastUpdateTime;
 

@@ -257,7 +257,7 @@ namespace tsfile2u
               if (hshFileInfo.ContainsKey(finfo.FullName))
               {
                 ctfile = (ClassTsFile)hshFileInfo[finfo.FullName];
-                movie_time = ctfile.getMovieTime();
+                movie_time = send_filetime ? ctfile.getMovieTime() : "";
               }
               else
               {

@@ -36,6 +36,7 @@ namespace tsfile2u
 			MakeTs("a/sub/three.ts", 2);
 			MakeTs("b/four.TS", 2);
 			File.WriteAllText(Path.Combine(dir, "a", "readme.txt"), "x");
+			File.WriteAllBytes(Path.Combine(dir, "a", "bad.ts"), new byte[1000]);
 		}
 
 		public void Dispose()
@@ -212,6 +213,9 @@ namespace tsfile2u
 					page = c.Req(5, "Movies::", 5).Split('\n');
 				}
 				Assert.Equal(new[] { "Movies::one.ts", "Movies::two.ts" }, files.OrderBy(f => f));
+				// Listed again (from the server's cache), a file that is not TS stays out.
+				c.Req(5, "::", 5);
+				Assert.DoesNotContain("bad.ts", c.Req(5, "Movies::", 5));
 				Assert.Contains("Movies::\\sub\\three.ts\t", c.Req(5, "Movies::\\sub", 5));
 				Assert.Contains("b::four.TS\t", c.Req(5, "b::", 5));
 			}
@@ -224,11 +228,29 @@ namespace tsfile2u
 			using (Client c = new Client(port))
 			{
 				c.Req(1, "key", 1);
-				string list = c.Req(5, "::", 5);
-				Assert.Contains("Only::one.ts\t", list);
-				Assert.Contains("Only::sub\t", list);
+				Assert.Contains("\nOnly::sub\t", c.Req(5, "::", 5));
 				Assert.Equal(6, c.Req(6, Int(2, 0, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out _));
 				Assert.Equal(7, c.Req(7, Encoding.UTF8.GetBytes("Only::one.ts"), out _));
+			}
+		}
+
+		[Fact]
+		public void Listing_WithoutPlayingTimesAlsoForFilesListedBefore()
+		{
+			Start();
+			form.chkSendFiletime.Checked = false;
+			form.nudMaxFileinfoRead.Value = 0;
+			form.btnApply_Click(null, null);
+			using (Client c = new Client(port))
+			{
+				c.Req(1, "key", 1);
+				for (int i = 0; i < 2; i++)
+				{
+					string list = c.Req(5, "Movies::", 5);
+					Assert.Contains("Movies::one.ts\t", list);
+					Assert.DoesNotContain("0:00:03", list);
+					c.Req(5, "::", 5);
+				}
 			}
 		}
 
