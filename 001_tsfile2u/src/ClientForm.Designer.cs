@@ -157,13 +157,13 @@ namespace tsfile2u
         #endregion
 
         private System.Windows.Forms.Button btnOpen;
-        private System.Windows.Forms.Button btnStop;
-        private System.Windows.Forms.Button btnPause;
+        internal System.Windows.Forms.Button btnStop;
+        internal System.Windows.Forms.Button btnPause;
         private System.Windows.Forms.Button btnPlayList;
         private System.Windows.Forms.Button btnSetting;
         private System.Windows.Forms.TrackBar trbSeek;
         private System.Windows.Forms.Label lblTime;
-        private System.Windows.Forms.ComboBox cmbService;
+        internal System.Windows.Forms.ComboBox cmbService;
         private System.Windows.Forms.OpenFileDialog ofdOpen;
         private System.Windows.Forms.Timer tmrUpdate;
     }

@@ -1,56 +1,139 @@
 using System;
+using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
 namespace tsfile2u
 {
-	public class PlaybackTests
+	/// <summary>
+	/// Local playback through ClientForm, to the viewer stand-in (stubs/viewer) in each send type.
+	/// </summary>
+	public class PlaybackTests : IDisposable
 	{
-		static string NewDir()
+		readonly string dir = Path.Combine(Path.GetTempPath(), "tsf2u_" + Guid.NewGuid().ToString("N"));
+		readonly string received;
+		readonly ClientForm form;
+
+		public PlaybackTests()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "tsf2u_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			CommonLog.open(Path.Combine(dir, "log.txt"), false);
-			return dir;
+			CommonLog.open(null, false);
+			received = Path.Combine(dir, "received.ts");
+			form = new ClientForm(new[] { Path.Combine(dir, "c.ini") });
+			SettingForm s = form.settingForm;
+			s.nudViewWaitSecond.Value = 0;
+			s.nudCloseViewProgramDeley.Value = 0;
+			s.txtViewProgramUdp.Text = s.txtViewProgramTcp.Text = s.txtViewProgramPipe.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
+			s.txtViewArgsUdp.Text = "udp 23456 \"" + received + "\"";
+			s.nudUdpPort.Value = 23456;
+			s.txtViewArgsTcp.Text = "tcp 2239 \"" + received + "\"";
+			s.nudTcpPort.Value = 2239;
+			s.txtViewArgsPipe.Text = "pipe 8 \"" + received + "\"";
+			s.nudPipeNumber.Value = 8;
+			form.Show();
 		}
 
-		static void Pump(int msec, Func<bool> until = null)
+		public void Dispose()
 		{
-			DateTime end = DateTime.Now.AddMilliseconds(msec);
-			while (DateTime.Now < end && (until == null || !until()))
+			form.Close();
+			form.Dispose();
+		}
+
+		internal static bool Pump(Func<bool> until, int msec = 15000)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(msec); DateTime.Now < end; System.Threading.Thread.Sleep(20))
 			{
 				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
+				if (until()) return true;
 			}
+			return false;
+		}
+
+		void Play(string path)
+		{
+			form.playListForm.resetPlayList();
+			form.playListForm.addPlayList(new[] { path });
+			form.openNextLocalFile();
+		}
+
+		Process Viewer { get { return form.settingForm.viewProcess; } }
+
+		static int[] Pids(byte[] ts)
+		{
+			return Enumerable.Range(0, ts.Length / 188).Select(i => (ts[i * 188 + 1] & 0x1F) << 8 | ts[i * 188 + 2]).Distinct().ToArray();
+		}
+
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(2)]
+		public void PlaysAFileToTheViewerAndClosesItAtTheEnd(int send_type)
+		{
+			string ts = TsFileMaker.Create(Path.Combine(dir, "a.ts"), 3, 0, 1);
+			form.settingForm.send_type = send_type;
+			Play(ts);
+			Process viewer = Viewer;
+			Assert.NotNull(viewer);
+			Assert.True(Pump(() => viewer.HasExited), "the viewer is closed after the end");
+			Assert.Equal(File.ReadAllBytes(ts), File.ReadAllBytes(received));
+			Assert.Equal("", form.settingForm.now_plaing_file);
 		}
 
 		[Fact]
-		public void PlaysALocalFileOverUdp()
+		public void PausesSeeksAndSendsOnlyTheChosenService()
 		{
-			string dir = NewDir();
-			string ts = TsFileMaker.Create(Path.Combine(dir, "a.ts"), 2, 1, 2);
-			using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-			{
-				ClientForm form = new ClientForm(new[] { Path.Combine(dir, "c.ini") });
-				form.settingForm.nudUdpPort.Value = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
-				form.settingForm.nudViewWaitSecond.Value = 0;
-				form.Show();
-				form.playListForm.addPlayList(new[] { ts });
-				form.openNextLocalFile();
-				long received = 0;
-				udp.Client.ReceiveTimeout = 5000;
-				IPEndPoint from = null;
-				while (received < new FileInfo(ts).Length)
-				{
-					Application.DoEvents();
-					received += udp.Receive(ref from).Length;
-				}
-				Assert.Equal(new FileInfo(ts).Length, received);
-				form.Close();
-			}
+			string ts = TsFileMaker.Create(Path.Combine(dir, "b.ts"), 20, 0, 1, 2);
+			form.settingForm.chkPausingStart.Checked = true;
+			Play(ts);
+			TsReader reader = form.reader;
+			Assert.True(Pump(() => form.cmbService.Items.Count == 3), "all and the two services");
+			Assert.True(reader.isPause);
+
+			// The second service only: no packet of the first one's PIDs is sent after that.
+			form.cmbService.SelectedIndex = 2;
+			typeof(ClientForm).GetMethod("cmbService_SelectionChangeCommitted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+			Assert.Equal(2, reader.SendService);
+
+			// Ctrl+Right jumps 30 s, past the end: the seek stops at the last second.
+			form.Focus();
+			SendKey(Keys.Control | Keys.Right);
+			Assert.True(Pump(() => reader.getNowSecond() == reader.getFullSec()));
+			SendKey(Keys.Left);
+			Assert.True(Pump(() => reader.getNowSecond() == reader.getFullSec() - 5));
+
+			long before = new FileInfo(received).Length;
+			Process viewer = Viewer;
+			form.btnPause.PerformClick();
+			Assert.False(reader.isPause);
+			Assert.True(Pump(() => viewer.HasExited), "plays to the end");
+			byte[] sent = File.ReadAllBytes(received).Skip((int)before).ToArray();
+			Assert.NotEmpty(sent);
+			Assert.DoesNotContain(TsFileMaker.PcrPid(1), Pids(sent));
+			Assert.Contains(TsFileMaker.PcrPid(2), Pids(sent));
+		}
+
+		void SendKey(Keys key)
+		{
+			typeof(ClientForm).GetMethod("ClientForm_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { form, new KeyEventArgs(key) });
+		}
+
+		[Fact]
+		public void StopSavesThePositionAndTheNextOpenResumesThere()
+		{
+			string ts = TsFileMaker.Create(Path.Combine(dir, "c.ts"), 30, 100, 1);
+			form.settingForm.nudResumeCount.Value = 5;
+			form.settingForm.resume_mode = 1;
+			Play(ts);
+			Assert.True(Pump(() => form.reader != null && form.reader.getNowSecond() >= 3));
+			form.btnStop.PerformClick();
+			int saved = form.settingForm.searchResumeSecond(ts);
+			Assert.InRange(saved, 3, 10);
+			Assert.True(Pump(() => Viewer == null), "a stop closes the viewer too");
+
+			Play(ts);
+			Assert.True(Pump(() => form.reader.getNowSecond() >= saved));
 		}
 	}
 }

@@ -5,14 +5,17 @@ namespace tsfile2u
 {
 	/// <summary>
 	/// Writes small MPEG-2 TS files for the tests: a PAT, one PMT per service, and for each
-	/// service PCR packets on its own PID, ten times a second.
+	/// service PCR packets (90 kHz, from 1 s) on its own PID, ten times a second.
 	/// </summary>
 	static class TsFileMaker
 	{
 		internal static int PmtPid(int service) { return 0x100 * service; }
 		internal static int PcrPid(int service) { return 0x100 * service + 1; }
 
-		internal static string Create(string path, int seconds, params int[] services)
+		/// <summary>
+		/// Null packets after each PCR tick give the file a realistic size.
+		/// </summary>
+		internal static string Create(string path, int seconds, int nulls_per_tick, params int[] services)
 		{
 			using (FileStream fs = new FileStream(path, FileMode.Create))
 			{
@@ -32,13 +35,17 @@ namespace tsfile2u
 						foreach (int service in services)
 						{
 							// PMT: PCR PID, one video stream on the PCR PID.
-							byte[] pmt = { 0x02, 0, 0, (byte)service, 0xC1, 0, 0, (byte)(0xE0 | PcrPid(service) >> 8), (byte)PcrPid(service), 0xF0, 0, 0x02, (byte)(0xE0 | PcrPid(service) >> 8), (byte)PcrPid(service), 0xF0, 0 };
+							byte[] pmt = { 0x02, 0, 0, 0, (byte)service, 0xC1, 0, 0, (byte)(0xE0 | PcrPid(service) >> 8), (byte)PcrPid(service), 0xF0, 0, 0x02, (byte)(0xE0 | PcrPid(service) >> 8), (byte)PcrPid(service), 0xF0, 0 };
 							fs.Write(Section(PmtPid(service), pmt), 0, 188);
 						}
 					}
 					foreach (int service in services)
 					{
-						fs.Write(Pcr(PcrPid(service), tick * 2700000L), 0, 188);
+						fs.Write(Pcr(PcrPid(service), 90000 + tick * 9000L), 0, 188);
+					}
+					for (int i = 0; i < nulls_per_tick; i++)
+					{
+						fs.Write(Header(0x1FFF, 0x10), 0, 188);
 					}
 				}
 			}
@@ -62,10 +69,9 @@ namespace tsfile2u
 			return packet;
 		}
 
-		static byte[] Pcr(int pid, long pcr_base_27mhz)
+		static byte[] Pcr(int pid, long b)
 		{
-			byte[] packet = Header(pid, 0x30);
-			long b = pcr_base_27mhz / 300;
+			byte[] packet = Header(pid, 0x20);
 			packet[4] = 183;
 			packet[5] = 0x10;
 			packet[6] = (byte)(b >> 25); packet[7] = (byte)(b >> 17); packet[8] = (byte)(b >> 9); packet[9] = (byte)(b >> 1);
