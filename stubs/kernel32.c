@@ -44,6 +44,7 @@ unsigned GetPrivateProfileStringA(const char *section, const char *key, const ch
 	buf[0] = 0;
 	while (f && fgets(line, sizeof line, f)) {
 		char *s = trim(line), *eq;
+		if (strncmp(s, "\xEF\xBB\xBF", 3) == 0) s += 3; /* UTF-8 BOM: IniFileHandler writes one on Mono */
 		if (*s == ';' || *s == 0) continue;
 		if (*s == '[') {
 			char *end = strchr(s, ']');
