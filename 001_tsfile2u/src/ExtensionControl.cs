@@ -22,7 +22,7 @@ namespace tsfile2u {
                 RegistryKey Shell;
                 // Writes both the Application value and the UserChoice Progid so Explorer's
                 // per-user choice points at this executable's file name.
-                BaseKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts", true);
+                BaseKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts");
                 Shell = BaseKey.CreateSubKey(extension);
                 Shell.SetValue("Application", filetype);
                 OpenMethod = Shell.CreateSubKey("UserChoice");
@@ -49,7 +49,7 @@ namespace tsfile2u {
             return System.IO.Path.GetFileName(System.Windows.Forms.Application.ExecutablePath);
         }
         private static RegistryKey getAppRootKey() {
-            return Registry.CurrentUser.OpenSubKey("Software\\Classes\\Applications", true);
+            return Registry.CurrentUser.CreateSubKey("Software\\Classes\\Applications");
         }
         private static void entryClassesKey(RegistryKey shellkey, string option, string description, string verb, string verb_description, int iconIndex) {
             // Produces "<exe path>" option "%1", with the exe path and the opened file each quoted
@@ -135,13 +135,17 @@ namespace tsfile2u {
         /// has no entry.
         /// </summary>
         public static string FindAssociatedExecutableFile(string extName, string extra) {
-            RegistryKey BaseKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts", false);
+            RegistryKey BaseKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts");
             RegistryKey OpenMethod = BaseKey.OpenSubKey(extName);
             if (OpenMethod == null) {
                 return null;
             }
             string appName = (string)OpenMethod.GetValue("Application");
             OpenMethod.Close();
+            // No application: Windows finds no key "\shell\...", where Mono throws.
+            if (appName == null) {
+                return null;
+            }
 
             RegistryKey classesRoot = getAppRootKey();
             RegistryKey Shell = classesRoot.OpenSubKey(String.Format(@"{0}\shell\{1}\command", appName, extra));

@@ -37,7 +37,7 @@ namespace tsfile2u {
 
         public static string GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, string lpFileName) {
             StringBuilder temp = new StringBuilder(1024);
-            GetPrivateProfileString(lpAppName, lpKeyName, "", temp, (uint)temp.Capacity, lpFileName);
+            GetPrivateProfileString(lpAppName, lpKeyName, lpDefault, temp, (uint)temp.Capacity, lpFileName);
             string returnvalue = temp.ToString();
             return returnvalue;
         }

@@ -2711,7 +2711,7 @@ namespace tsfile2u {
       private System.Windows.Forms.Label label2;
       private System.Windows.Forms.RadioButton rdbFileWrite;
       private System.Windows.Forms.RadioButton rdbBonDriverTCP;
-      private System.Windows.Forms.RadioButton rdbUDP;
+      internal System.Windows.Forms.RadioButton rdbUDP;
       internal System.Windows.Forms.NumericUpDown nudSendPacketCount;
       private System.Windows.Forms.Label label13;
       private System.Windows.Forms.Label label6;

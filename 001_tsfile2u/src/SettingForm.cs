@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -43,7 +44,118 @@ namespace tsfile2u
             InitializeComponent();
             this.ini_path = ini_path;
             this.service_csv = Path.ChangeExtension(ini_path, ".csv");
+            this.setting_controls = new Control[] {
+                chkViewTOT, chkNonStopPlayList, rdbService1SEG, rdbServiceAll, txtDefaultTitle, chkPausingStart, chkRetrySeek,
+                nudSeekbarSecond, nudShortJump, nudLongJump, chkTopMost, chkCloseExe,
+                rdbFileRead, rdbServer, nudBufferCount, chkNoCloseFile, txtServerAddress, nudServerPort, txtAccessKey,
+                rdbServer2Direct, rdbServer2Client, chkKeepLastRemoteFolder, nudTransferPacketCount,
+                rdbUDP, rdbBonDriverTCP, rdbBonDriverPipe, rdbFileWrite, nudUdpPort, nudTcpPort, nudPipeNumber, nudSendPacketCount,
+                chkSendFakePAT, chkSendFakePATbeforePCR, chkNoSendStreamTypeD, chkPacket188Byte, nudFirstSendTime, chkChangePcrtime,
+                rdbSendTotType_NoChange, rdbSendTotType_NoSend, rdbSendTotType_Change2Pctime, nudTotDeleySecondFromPctime,
+                rdbResume0, rdbResume1, rdbResume2, nudResumeCount,
+                txtViewProgramUdp, txtViewArgsUdp, txtViewProgramTcp, txtViewArgsTcp, txtViewProgramPipe, txtViewArgsPipe,
+                nudViewWaitSecond, nudCloseViewProgramDeley, chkBootBWTHelper, txtBWTHelperPath, chkShutdownBWTHelper,
+                chkSendKey2ViewApp, chkSendOnlyActive };
+
+            foreach (ExtensionType type in Enum.GetValues(typeof(ExtensionType)))
+            {
+                if (type != ExtensionType.NONE) this.cmbExtensionType.Items.Add(type.ToString());
+            }
+            foreach (SEND_KEY_EVENT ev in Enum.GetValues(typeof(SEND_KEY_EVENT)))
+            {
+                if (SendKeyEventCommon.getEventString(ev) != "") this.cmbEvent.Items.Add(ev);
+            }
+            foreach (Keys key in Enum.GetValues(typeof(Keys)))
+            {
+                if (key > Keys.None && key < Keys.KeyCode && !this.cmbSendKeyCode.Items.Contains(key)) this.cmbSendKeyCode.Items.Add(key);
+            }
+            this.cmbEvent.Format += delegate(object sender, ListControlConvertEventArgs e) { e.Value = SendKeyEventCommon.getEventString((SEND_KEY_EVENT)e.ListItem); };
+            this.cmbSendKeyCode.Format += delegate(object sender, ListControlConvertEventArgs e) { e.Value = SendKeyEventCommon.getKeyCodeString((Keys)e.ListItem); };
+            this.cmbExtensionType.SelectedIndex = this.cmbEvent.SelectedIndex = this.cmbSendKeyCode.SelectedIndex = 0;
+
+            loadSetting();
+            PlayListFormPosition = new Point(iniInt("PlayListFormX", 0), iniInt("PlayListFormY", 0));
+            PlayListFormWidth = iniInt("PlayListFormWidth", PlayListFormWidth);
+            PlayListFormHeight = iniInt("PlayListFormHeight", PlayListFormHeight);
+            PlayListNameColumn = iniInt("PlayListNameColumn", PlayListNameColumn);
+            PlayListDateColumn = iniInt("PlayListDateColumn", PlayListDateColumn);
+            PlayListSizeColumn = iniInt("PlayListSizeColumn", PlayListSizeColumn);
+            PlayListTimeColumn = iniInt("PlayListTimeColumn", PlayListTimeColumn);
+            RemoteFileFormPosition = new Point(iniInt("RemoteFileFormX", 0), iniInt("RemoteFileFormY", 0));
+            RemoteFileFormWidth = iniInt("RemoteFileFormWidth", RemoteFileFormWidth);
+            RemoteFileFormHeight = iniInt("RemoteFileFormHeight", RemoteFileFormHeight);
+            RemoteFileNameColumn = iniInt("RemoteFileNameColumn", RemoteFileNameColumn);
+            RemoteFileDateColumn = iniInt("RemoteFileDateColumn", RemoteFileDateColumn);
+            RemoteFileSizeColumn = iniInt("RemoteFileSizeColumn", RemoteFileSizeColumn);
+            RemoteFileTimeColumn = iniInt("RemoteFileTimeColumn", RemoteFileTimeColumn);
+            last_remote_folder = IniFileHandler.GetPrivateProfileString("window", "last_remote_folder", "", ini_path);
+
+            // レジューム情報（古い順）
+            string file;
+            for (int i = 0; (file = IniFileHandler.GetPrivateProfileString("resume", "file" + i, "", ini_path)) != ""; i++)
+            {
+                clsResume resume = new clsResume();
+                resume.filepath = file;
+                resume.resume_sec = IniFileHandler.GetPrivateProfileInt("resume", "sec" + i, 0, ini_path);
+                this.aryResumeList.Add(resume);
+            }
+            saveResume("", 0);
+
+            loadServiceName(service_csv, ",", new int[] { 0, 1, 2, 3 }, 4);
+            makeServiceList();
+
+            // 初回はその場の値（初期値）を保存しておき、キャンセル時に戻せるようにする
+            if (!File.Exists(ini_path)) saveSetting();
+            // Shown は最初の表示でしか来ないので、2回目以降の表示でも同じ更新をする
+            this.VisibleChanged += delegate { if (this.Visible) SettingForm_Shown(this, EventArgs.Empty); };
+        }
+
+        private Control[] setting_controls;
+        internal SendKeysEventList sendKeysEventList = new SendKeysEventList();
+        private System.Data.DataTable dtEventKeys;
+        internal System.Diagnostics.Process viewProcess;
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
+        private struct RECT { public int Left, Top, Right, Bottom; }
+
+        private int iniInt(string key, int value)
+        {
+            return IniFileHandler.GetPrivateProfileInt("window", key, value, ini_path);
+        }
+
+        /// <summary>
+        /// iniから画面の設定値と拡張子・キー送信の表を読み込む（キーがなければ今の値のまま）
+        /// </summary>
+        private void loadSetting()
+        {
+            foreach (Control c in setting_controls)
+            {
+                string key = c.Name.Substring(3);
+                if (c is NumericUpDown) IniFileHandler.ini2nud((NumericUpDown)c, ini_path, "setting", key, (int)((NumericUpDown)c).Value);
+                else if (c is TextBox) c.Text = IniFileHandler.GetPrivateProfileString("setting", key, c.Text, ini_path);
+                else if (c is CheckBox) ((CheckBox)c).Checked = IniFileHandler.GetPrivateProfileInt("setting", key, ((CheckBox)c).Checked ? 1 : 0, ini_path) != 0;
+                else if (IniFileHandler.GetPrivateProfileInt("setting", key, ((RadioButton)c).Checked ? 1 : 0, ini_path) != 0) ((RadioButton)c).Checked = true;
+            }
+
+            this.hshExtension.Clear();
+            foreach (string key in IniFileHandler.GetPrivateProfileStringList("extension", null, "", ini_path))
+            {
+                this.hshExtension[key.ToLower()] = IniFileHandler.GetPrivateProfileString("extension", key, "", ini_path);
+            }
             this.hshExtension[".ts"] = ExtensionType.MPEG2TS.ToString();
+            updateExtensionList();
+            updateExtensionButton();
+
+            // キー送信： exe名,イベント名,キー または exe名,イベント名,x,y,幅,高さ,最前面
+            this.sendKeysEventList.clear();
+            string[] data;
+            for (int i = 0; (data = IniFileHandler.GetPrivateProfileString("sendkeys", "event" + i, "", ini_path).Split(',')).Length >= 3; i++)
+            {
+                this.sendKeysEventList.addEventKey(data[0], data[1], (data.Length < 7) ? new SendKeysEventList.SendKeysData((Keys)int.Parse(data[2])) :
+                    new SendKeysEventList.SendKeysData(int.Parse(data[2]), int.Parse(data[3]), int.Parse(data[4]), int.Parse(data[5]), data[6] == "1"));
+            }
+            updateAppList();
         }
 
         // 送信メソッドおよびViewアプリ設定
@@ -106,14 +218,6 @@ namespace tsfile2u
 
         internal void saveResume(string file, int sec)
         {
-            // A count of zero turns resume tracking off: the whole list is dropped and nothing is
-            // recorded, even for a new file.
-            if (nudResumeCount.Value == 0)
-            {
-                this.aryResumeList.Clear();
-                return;
-            }
-
             clsResume remove_resume;
             lock (this.aryResumeList)
             {
@@ -131,6 +235,12 @@ namespace tsfile2u
                     resume.filepath = file;
                     resume.resume_sec = sec;
                     this.aryResumeList.Add(resume);
+                }
+
+                // Only the newest nudResumeCount entries are kept; a count of zero drops them all.
+                while (this.aryResumeList.Count > nudResumeCount.Value)
+                {
+                    this.aryResumeList.RemoveAt(0);
                 }
 
                 // リストを再作成する 
@@ -342,8 +452,7 @@ namespace tsfile2u
             if (this.lstExtension.SelectedItems.Count > 0)
             {
                 ExtensionControl.DeleteExtension(this.getSelectedExtension());
-                // Removes the row from the view only; the entry in hshExtension is not removed
-                // here.
+                this.hshExtension.Remove(this.getSelectedExtension());
                 this.lstExtension.SelectedItems[0].Remove();
                 this.updateExtensionButton();
                 this.updateExtensionButtons();
@@ -394,8 +503,7 @@ namespace tsfile2u
                 this.btnAddExtension.Enabled = true;
             }
 
-            // Runs after the enable rule above and sets Enabled again, so its result is what
-            // remains.
+            // Applies the same rule again, together with the ".ts" rule.
             this.updateExtensionButton();
 
             return;
@@ -421,10 +529,9 @@ namespace tsfile2u
 
         private void updateExtensionButton()
         {
-            string extension = txtExtension.Text;
-            // ".ts" is fixed: while it is selected in the list, it can be neither added nor
-            // changed.
-            if (getSelectedExtension() == ".ts")
+            string extension = txtExtension.Text.ToLower();
+            // ".ts" is fixed: it can be neither added nor changed.
+            if (extension == ".ts")
             {
                 btnAddExtension.Text = "追加";
                 btnAddExtension.Enabled = false;
@@ -439,7 +546,7 @@ namespace tsfile2u
                 {
                     btnAddExtension.Text = "追加";
                 }
-                btnAddExtension.Enabled = true;
+                btnAddExtension.Enabled = (extension.IndexOf(".") == 0);
             }
 
         }
@@ -537,9 +644,8 @@ namespace tsfile2u
         internal ExtensionType getExtensionType(string extension)
         {
             // Accepts a full file name or path and reduces it to its extension, which includes the
-            // leading dot; keys added from the dialog are lower-case, but no case change happens
-            // here.
-            extension = Path.GetExtension(extension);
+            // leading dot; keys are stored lower-case, so the lookup is lower-case too.
+            extension = Path.GetExtension(extension).ToLower();
             if (this.hshExtension.ContainsKey(extension))
             {
                 string typestr = this.hshExtension[extension].ToString();
@@ -832,27 +938,241 @@ namespace tsfile2u
         private void rdbSendTotType_NoChange_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.NO_CHANGE; }
         private void rdbSendTotType_NoSend_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.NO_SEND; }
         private void rdbSendTotType_Change2Pctime_CheckedChanged(object sender, EventArgs e) { send_tot_type = TsReader.SendTotType.CHANGE_TOT_PC_TIME; }
-        private void rdbServer2Client_CheckedChanged(object sender, EventArgs e) { }
-        private void rdbServer2Direct_CheckedChanged(object sender, EventArgs e) { }
+        internal bool transfer_via_client = false;
+        private void rdbServer2Client_CheckedChanged(object sender, EventArgs e) { transfer_via_client = true; }
+        private void rdbServer2Direct_CheckedChanged(object sender, EventArgs e) { transfer_via_client = false; }
 
-        internal void saveSetting() { }
-        private void btnOk_Click(object sender, EventArgs e) { }
-        private void btnCancel_Click(object sender, EventArgs e) { }
-        private void btnEasyMode_Click(object sender, EventArgs e) { }
-        private void SettingForm_Shown(object sender, EventArgs e) { }
-        private void tabControl1_DrawItem(object sender, DrawItemEventArgs e) { }
-        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void nudSeekbarSecond_ValueChanged(object sender, EventArgs e) { }
-        private void btnBWTHelper_Click(object sender, EventArgs e) { }
-        private void btnSelectViewPipe_Click(object sender, EventArgs e) { }
-        private void btnSelectViewTcp_Click(object sender, EventArgs e) { }
-        private void btnSelectViewUdp_Click(object sender, EventArgs e) { }
-        private void btnGetWindowRect_Click(object sender, EventArgs e) { }
-        private void btnAddEvent_Click(object sender, EventArgs e) { }
-        private void btnDelEvent_Click(object sender, EventArgs e) { }
-        private void btnUpdateEvent_Click(object sender, EventArgs e) { }
-        private void cmbApp_SelectedIndexChanged(object sender, EventArgs e) { }
-        private void lstEventKeys_SelectedIndexChanged(object sender, EventArgs e) { }
+        /// <summary>
+        /// iniファイルを作り直して全設定を保存する（フラグは0/1）
+        /// </summary>
+        internal void saveSetting()
+        {
+            IniFileHandler.CreateIniHeader(ini_path, "setting");
+            foreach (Control c in setting_controls)
+            {
+                object value = (c is NumericUpDown) ? (object)(int)((NumericUpDown)c).Value :
+                               (c is TextBox) ? (object)c.Text :
+                               (c is CheckBox) ? ((CheckBox)c).Checked ? 1 : 0 :
+                               ((RadioButton)c).Checked ? 1 : 0;
+                IniFileHandler.appendIni(ini_path, "setting", c.Name.Substring(3), value, null);
+            }
+
+            IniFileHandler.AddIniHeader(ini_path, "extension");
+            foreach (string key in this.hshExtension.Keys)
+            {
+                IniFileHandler.appendIni(ini_path, "extension", key, this.hshExtension[key], null);
+            }
+
+            IniFileHandler.AddIniHeader(ini_path, "resume");
+            lock (this.aryResumeList)
+            {
+                for (int i = 0; i < this.aryResumeList.Count; i++)
+                {
+                    IniFileHandler.appendIni(ini_path, "resume", "file" + i, ((clsResume)this.aryResumeList[i]).filepath, null);
+                    IniFileHandler.appendIni(ini_path, "resume", "sec" + i, ((clsResume)this.aryResumeList[i]).resume_sec, null);
+                }
+            }
+
+            IniFileHandler.AddIniHeader(ini_path, "sendkeys");
+            int n = 0;
+            foreach (string exe in this.sendKeysEventList.getExeNameList())
+            {
+                foreach (System.Data.DataRow row in this.sendKeysEventList.getEventKeyTable(exe).Rows)
+                {
+                    SendKeysEventList.SendKeysData d = (SendKeysEventList.SendKeysData)row["key_data"];
+                    string data = (d.type == SendKeysEventList.SendKeysData.SEND_KEY_TYPE.WINDOW_POS) ?
+                        string.Join(",", new object[] { d.pos.X, d.pos.Y, d.size.Width, d.size.Height, d.topmost ? 1 : 0 }) : ((int)d.key).ToString();
+                    IniFileHandler.appendIni(ini_path, "sendkeys", "event" + n++, exe + "," + (SEND_KEY_EVENT)row["event_id"] + "," + data, null);
+                }
+            }
+
+            IniFileHandler.AddIniHeader(ini_path, "window");
+            object[] window = {
+                "PlayListFormX", PlayListFormPosition.X, "PlayListFormY", PlayListFormPosition.Y, "PlayListFormWidth", PlayListFormWidth, "PlayListFormHeight", PlayListFormHeight,
+                "PlayListNameColumn", PlayListNameColumn, "PlayListDateColumn", PlayListDateColumn, "PlayListSizeColumn", PlayListSizeColumn, "PlayListTimeColumn", PlayListTimeColumn,
+                "RemoteFileFormX", RemoteFileFormPosition.X, "RemoteFileFormY", RemoteFileFormPosition.Y, "RemoteFileFormWidth", RemoteFileFormWidth, "RemoteFileFormHeight", RemoteFileFormHeight,
+                "RemoteFileNameColumn", RemoteFileNameColumn, "RemoteFileDateColumn", RemoteFileDateColumn, "RemoteFileSizeColumn", RemoteFileSizeColumn, "RemoteFileTimeColumn", RemoteFileTimeColumn,
+                "last_remote_folder", last_remote_folder };
+            for (int i = 0; i < window.Length; i += 2)
+            {
+                IniFileHandler.appendIni(ini_path, "window", (string)window[i], window[i + 1], null);
+            }
+        }
+
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            saveSetting();
+            this.DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            // 保存済みの値に戻す
+            loadSetting();
+        }
+
+        private void btnEasyMode_Click(object sender, EventArgs e)
+        {
+            // 簡単設定へ切り替える（この画面での未保存の変更は破棄）
+            loadSetting();
+            change_form = true;
+            Close();
+        }
+
+        private void SettingForm_Shown(object sender, EventArgs e)
+        {
+            this.resume_file = "";
+            chkSendKey2ViewApp_CheckedChanged(null, null);
+            lstResumeFiles_SelectedIndexChanged(null, null);
+            updateAppList();
+        }
+
+        private void tabControl1_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            // タブは左側に縦に並ぶので、文字を横書きで描く
+            bool selected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
+            StringFormat format = new StringFormat();
+            format.Alignment = format.LineAlignment = StringAlignment.Center;
+            e.Graphics.FillRectangle(selected ? SystemBrushes.Window : SystemBrushes.Control, e.Bounds);
+            e.Graphics.DrawString(tabControl1.TabPages[e.Index].Text, tabControl1.Font, SystemBrushes.ControlText, e.Bounds, format);
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // 視聴設定で変えたアプリを連携タブに反映
+            if (tabControl1.SelectedTab == tpgSendkey) updateAppList();
+        }
+
+        private void nudSeekbarSecond_ValueChanged(object sender, EventArgs e)
+        {
+            lblShortJump.Text = lblLongJump.Text = "x " + nudSeekbarSecond.Value + " 秒";
+        }
+
+        private void selectFile(TextBox txt)
+        {
+            if (ofdView.ShowDialog() == DialogResult.OK) txt.Text = ofdView.FileName;
+        }
+
+        private void btnBWTHelper_Click(object sender, EventArgs e) { selectFile(txtBWTHelperPath); }
+        private void btnSelectViewPipe_Click(object sender, EventArgs e) { selectFile(txtViewProgramPipe); }
+        private void btnSelectViewTcp_Click(object sender, EventArgs e) { selectFile(txtViewProgramTcp); }
+        private void btnSelectViewUdp_Click(object sender, EventArgs e) { selectFile(txtViewProgramUdp); }
+
+        // 視聴アプリ連携（キー送信・ウィンドウ位置）
+
+        private void updateAppList()
+        {
+            string selected = cmbKeySendApp.Text;
+            List<string> names = new List<string>();
+            foreach (string path in new string[] { txtViewProgramUdp.Text, txtViewProgramTcp.Text, txtViewProgramPipe.Text })
+            {
+                names.Add(Path.GetFileName(path).ToLower());
+            }
+            names.AddRange(sendKeysEventList.getExeNameList());
+            cmbKeySendApp.Items.Clear();
+            foreach (string exe in names)
+            {
+                if (exe != "" && !cmbKeySendApp.Items.Contains(exe)) cmbKeySendApp.Items.Add(exe);
+            }
+            if (cmbKeySendApp.Items.Count > 0) cmbKeySendApp.SelectedIndex = Math.Max(0, cmbKeySendApp.Items.IndexOf(selected));
+            cmbApp_SelectedIndexChanged(null, null);
+        }
+
+        private void cmbApp_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            dtEventKeys = sendKeysEventList.getEventKeyTable(cmbKeySendApp.Text);
+            lstEventKeys.Items.Clear();
+            foreach (System.Data.DataRow row in dtEventKeys.Rows)
+            {
+                lstEventKeys.Items.Add(new ListViewItem(new string[] { row["event_name"].ToString(), row["key_data"].ToString() }));
+            }
+        }
+
+        private void lstEventKeys_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (lstEventKeys.SelectedIndices.Count == 0) return;
+            System.Data.DataRow row = dtEventKeys.Rows[lstEventKeys.SelectedIndices[0]];
+            SendKeysEventList.SendKeysData data = (SendKeysEventList.SendKeysData)row["key_data"];
+            cmbEvent.SelectedItem = (SEND_KEY_EVENT)row["event_id"];
+            if (data.type == SendKeysEventList.SendKeysData.SEND_KEY_TYPE.WINDOW_POS)
+            {
+                tabSendCommand.SelectedTab = tbpWindowPos;
+                setWindowRect(data.pos.X, data.pos.Y, data.size.Width, data.size.Height);
+                chkAppTopMost.Checked = data.topmost;
+            }
+            else
+            {
+                tabSendCommand.SelectedTab = tbpSendKeys;
+                cmbSendKeyCode.SelectedItem = data.key & Keys.KeyCode;
+                chkCtrl.Checked = CommonMethod.isKeyMod(data.key, Keys.Control);
+                chkAlt.Checked = CommonMethod.isKeyMod(data.key, Keys.Alt);
+                chkShift.Checked = CommonMethod.isKeyMod(data.key, Keys.Shift);
+            }
+        }
+
+        /// <summary>
+        /// 入力中のイベントと送信内容（選択中のタブ：キー または ウィンドウ位置）を行に書く
+        /// </summary>
+        private void setEventRow(System.Data.DataRow row)
+        {
+            Keys key = (Keys)cmbSendKeyCode.SelectedItem;
+            if (chkCtrl.Checked) key |= Keys.Control;
+            if (chkAlt.Checked) key |= Keys.Alt;
+            if (chkShift.Checked) key |= Keys.Shift;
+            row["event_id"] = cmbEvent.SelectedItem;
+            row["event_name"] = SendKeyEventCommon.getEventString((SEND_KEY_EVENT)cmbEvent.SelectedItem);
+            row["key_data"] = (tabSendCommand.SelectedTab == tbpWindowPos) ?
+                new SendKeysEventList.SendKeysData((int)nudAppPosX.Value, (int)nudAppPosY.Value, (int)nudAppWidth.Value, (int)nudAppHeight.Value, chkAppTopMost.Checked) :
+                new SendKeysEventList.SendKeysData(key);
+        }
+
+        private void commitEventKeys()
+        {
+            sendKeysEventList.commitDataTable(cmbKeySendApp.Text, dtEventKeys);
+            cmbApp_SelectedIndexChanged(null, null);
+        }
+
+        private void btnAddEvent_Click(object sender, EventArgs e)
+        {
+            if (cmbKeySendApp.Text == "") return;
+            System.Data.DataRow row = dtEventKeys.NewRow();
+            setEventRow(row);
+            dtEventKeys.Rows.Add(row);
+            commitEventKeys();
+        }
+
+        private void btnDelEvent_Click(object sender, EventArgs e)
+        {
+            if (lstEventKeys.SelectedIndices.Count == 0) return;
+            dtEventKeys.Rows.RemoveAt(lstEventKeys.SelectedIndices[0]);
+            commitEventKeys();
+        }
+
+        private void btnUpdateEvent_Click(object sender, EventArgs e)
+        {
+            if (lstEventKeys.SelectedIndices.Count == 0) return;
+            setEventRow(dtEventKeys.Rows[lstEventKeys.SelectedIndices[0]]);
+            commitEventKeys();
+        }
+
+        private void setWindowRect(int x, int y, int width, int height)
+        {
+            int[] values = { x, y, width, height };
+            NumericUpDown[] nuds = { nudAppPosX, nudAppPosY, nudAppWidth, nudAppHeight };
+            for (int i = 0; i < nuds.Length; i++)
+            {
+                nuds[i].Value = CommonMethod.mathRange(values[i], (int)nuds[i].Minimum, (int)nuds[i].Maximum);
+            }
+        }
+
+        private void btnGetWindowRect_Click(object sender, EventArgs e)
+        {
+            // 再生中の視聴アプリのウィンドウ位置と大きさ（viewProcess は ClientForm が設定）
+            RECT rect;
+            if (viewProcess == null || !GetWindowRect(viewProcess.MainWindowHandle, out rect)) return;
+            setWindowRect(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top);
+        }
 
         protected override void Dispose(bool disposing)
         {

@@ -391,7 +391,7 @@ namespace tsfile2u
             this.settingForm.nudUdpPort.Value = this.nudUdpPort.Value;
             this.settingForm.nudSendPacketCount.Value = this.nudSendPacketCount.Value;
             // Saving from this dialog always forces UDP sending.
-            this.settingForm.send_type = 0;
+            this.settingForm.rdbUDP.Checked = true;
             change_form = false;
             this.settingForm.Location = this.Location;
             Close();
