@@ -2672,7 +2672,7 @@ namespace tsfile2u {
       internal System.Windows.Forms.NumericUpDown nudServerPort;
       private System.Windows.Forms.GroupBox grpServerSendType;
       private System.Windows.Forms.RadioButton rdbServer2Client;
-      internal System.Windows.Forms.RadioButton rdbServer2Direct;
+      private System.Windows.Forms.RadioButton rdbServer2Direct;
       internal System.Windows.Forms.TextBox txtServerAddress;
       private System.Windows.Forms.Label label21;
       internal System.Windows.Forms.TextBox txtAccessKey;

@@ -114,7 +114,6 @@ namespace tsfile2u
         private Control[] setting_controls;
         internal SendKeysEventList sendKeysEventList = new SendKeysEventList();
         private System.Data.DataTable dtEventKeys;
-        internal System.Diagnostics.Process viewProcess;
 
         [System.Runtime.InteropServices.DllImport("user32.dll")]
         private static extern bool GetWindowRect(IntPtr hWnd, out RECT rect);
