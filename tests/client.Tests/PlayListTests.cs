@@ -38,7 +38,7 @@ namespace tsfile2u
 			form = new ClientForm(args);
 			SettingForm s = form.settingForm;
 			s.nudViewWaitSecond.Value = 0;
-			s.nudCloseViewProgramDeley.Value = 0;
+			s.nudCloseViewProgramDeley.Value = 1;
 			s.txtViewProgramUdp.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
 			s.txtViewArgsUdp.Text = "udp 23457 \"" + Path.Combine(dir, "received.ts") + "\"";
 			s.nudUdpPort.Value = 23457;

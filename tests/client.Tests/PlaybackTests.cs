@@ -24,7 +24,7 @@ namespace tsfile2u
 			form = new ClientForm(new[] { Path.Combine(dir, "c.ini") });
 			SettingForm s = form.settingForm;
 			s.nudViewWaitSecond.Value = 0;
-			s.nudCloseViewProgramDeley.Value = 0;
+			s.nudCloseViewProgramDeley.Value = 1;
 			s.txtViewProgramUdp.Text = s.txtViewProgramTcp.Text = s.txtViewProgramPipe.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
 			s.txtViewArgsUdp.Text = "udp 23456 \"" + received + "\"";
 			s.nudUdpPort.Value = 23456;
@@ -84,7 +84,7 @@ namespace tsfile2u
 		[Fact]
 		public void PausesSeeksAndSendsOnlyTheChosenService()
 		{
-			string ts = TsFileMaker.Create(Path.Combine(dir, "b.ts"), 20, 0, 1, 2);
+			string ts = TsFileMaker.Create(Path.Combine(dir, "b.ts"), 20, 100, 1, 2);
 			form.settingForm.chkPausingStart.Checked = true;
 			Play(ts);
 			TsReader reader = form.reader;

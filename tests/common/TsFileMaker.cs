@@ -27,7 +27,7 @@ namespace tsfile2u
 					pat[8 + i * 4 + 2] = (byte)(0xE0 | PmtPid(services[i]) >> 8);
 					pat[8 + i * 4 + 3] = (byte)PmtPid(services[i]);
 				}
-				for (int tick = 0; tick < seconds * 10; tick++)
+				for (int tick = 0; tick <= seconds * 10; tick++)
 				{
 					if (tick % 5 == 0)
 					{

@@ -18,10 +18,9 @@ namespace tsfile2u
 	/// </summary>
 	public class ServerTests : IDisposable
 	{
-		// PAT (service 1 -> PMT 0x100), a changed PAT (version 1, service 2), PMT (PCR and stream on 0x101), all with their CRC.
+		// PAT (service 1 -> PMT 0x100) and a changed PAT (version 1, service 2), with their CRC.
 		static readonly byte[] Pat = { 0x00, 0xB0, 0x0D, 0x00, 0x01, 0xC1, 0x00, 0x00, 0x00, 0x01, 0xE1, 0x00, 0xE8, 0xF9, 0x5E, 0x7D };
 		static readonly byte[] Pat2 = { 0x00, 0xB0, 0x0D, 0x00, 0x01, 0xC3, 0x00, 0x00, 0x00, 0x02, 0xE1, 0x10, 0x38, 0x2F, 0xA0, 0xA6 };
-		static readonly byte[] Pmt = { 0x02, 0xB0, 0x12, 0x00, 0x01, 0xC1, 0x00, 0x00, 0xE1, 0x01, 0xF0, 0x00, 0x02, 0xE1, 0x01, 0xF0, 0x00, 0xC4, 0xF2, 0x53, 0x9C };
 		readonly string dir = Path.Combine(Path.GetTempPath(), "tsf2u_" + Guid.NewGuid().ToString("N"));
 		readonly int port = FreePort();
 		ServerForm form;
@@ -31,10 +30,10 @@ namespace tsfile2u
 			CommonLog.open(null, false);
 			Directory.CreateDirectory(Path.Combine(dir, "a", "sub"));
 			Directory.CreateDirectory(Path.Combine(dir, "b"));
-			MakeTs("a/one.ts", 3);
-			MakeTs("a/two.ts", 3);
-			MakeTs("a/sub/three.ts", 2);
-			MakeTs("b/four.TS", 2);
+			TsFileMaker.Create(Path.Combine(dir, "a/one.ts"), 3, 0, 1);
+			TsFileMaker.Create(Path.Combine(dir, "a/two.ts"), 3, 0, 1);
+			TsFileMaker.Create(Path.Combine(dir, "a/sub/three.ts"), 2, 0, 1);
+			TsFileMaker.Create(Path.Combine(dir, "b/four.TS"), 2, 0, 1);
 			File.WriteAllText(Path.Combine(dir, "a", "readme.txt"), "x");
 			File.WriteAllBytes(Path.Combine(dir, "a", "bad.ts"), new byte[1000]);
 		}
@@ -61,23 +60,6 @@ namespace tsfile2u
 			p[0] = 0x47; p[1] = (byte)(0x40 | pid >> 8); p[2] = (byte)pid; p[3] = (byte)(0x10 | cc & 15); p[4] = 0;
 			section.CopyTo(p, 5);
 			return p;
-		}
-
-		/// <summary>PAT, PMT and a PCR packet every 100 ms.</summary>
-		void MakeTs(string name, int sec)
-		{
-			using (FileStream f = File.Create(Path.Combine(dir, name)))
-			{
-				for (int i = 0; i <= sec * 10; i++)
-				{
-					long b = 90000 + i * 9000;
-					byte[] pcr = Enumerable.Repeat((byte)0xFF, 188).ToArray();
-					new byte[] { 0x47, 0x01, 0x01, 0x20, 183, 0x10, (byte)(b >> 25), (byte)(b >> 17), (byte)(b >> 9), (byte)(b >> 1), (byte)((b & 1) << 7 | 0x7E), 0 }.CopyTo(pcr, 0);
-					f.Write(Packet(0, i, Pat), 0, 188);
-					f.Write(Packet(0x100, i, Pmt), 0, 188);
-					f.Write(pcr, 0, 188);
-				}
-			}
 		}
 
 		/// <summary>The server starts when the window is first shown, or here without a window.</summary>
@@ -273,7 +255,7 @@ namespace tsfile2u
 				c.Req(1, "key", 1);
 				Assert.Equal(6, c.Req(6, Int(mode, data_port, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out reply));
 				Assert.Equal(7, c.Req(7, Encoding.UTF8.GetBytes("Movies::\\sub\\three.ts"), out reply));
-				Assert.Equal(21 * 3 * 188, TsTcpClientServer.byte2long(reply, 0));
+				Assert.Equal(new FileInfo(Path.Combine(dir, "a", "sub", "three.ts")).Length, TsTcpClientServer.byte2long(reply, 0));
 				Assert.Equal(2, TsTcpClientServer.byte2int(reply, 8));
 				Assert.Equal(188, TsTcpClientServer.byte2int(reply, 12));
 				c.Send(10, Int(0));
