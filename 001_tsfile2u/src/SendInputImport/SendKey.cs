@@ -27,13 +27,13 @@ namespace SendInputImport
         {
             for (int i = 0; i < mods.Length; i++)
             {
-                if ((key & mods[i]) == mods[i]) keybd_event((byte)mod_keys[i], 0, 0, UIntPtr.Zero);
+                if (tsfile2u.CommonMethod.isKeyMod(key, mods[i])) keybd_event((byte)mod_keys[i], 0, 0, UIntPtr.Zero);
             }
             keybd_event((byte)(key & Keys.KeyCode), 0, 0, UIntPtr.Zero);
             keybd_event((byte)(key & Keys.KeyCode), 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
             for (int i = mods.Length - 1; i >= 0; i--)
             {
-                if ((key & mods[i]) == mods[i]) keybd_event((byte)mod_keys[i], 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                if (tsfile2u.CommonMethod.isKeyMod(key, mods[i])) keybd_event((byte)mod_keys[i], 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
             }
         }
 
