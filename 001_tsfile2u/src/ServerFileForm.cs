@@ -365,7 +365,7 @@ namespace tsfile2u
             if (client_form.IsConnecting == false)
             {
                 timer1.Stop();
-                MessageBox.Show("サーバーとの接続が切断されました。");
+                CommonLog.show_error("サーバーとの接続が切断されました。", null);
                 Close();
             }
         }

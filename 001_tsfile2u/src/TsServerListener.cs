@@ -133,9 +133,9 @@ namespace tsfile2u
 
                     //接続、認証処理
                     TcpReadData res = request(TsTcpClientServer.CONNECT_TYPE.ACCESSKEY_CHECK, access_key);
-                    if (res.Type == TsTcpClientServer.CONNECT_TYPE.SERVER_ERROR)
+                    if (res.IsError)
                     {
-                        showError(res.ErrorString, null);
+                        showError(res.GetString(), null);
                         closeConnect(true);
                         return -1;
                     }
@@ -229,6 +229,8 @@ namespace tsfile2u
                 this.send_fake_pat_timing = send_fake_pat_timing;
                 this.no_send_type_d = no_send_type_d;
                 setSendTotType(send_tot_type, tot_deley_second_from_pctime);
+                this.send_tot_type = send_tot_type;
+                this.tot_deley_second_from_pctime = tot_deley_second_from_pctime;
                 this.retry_seek = retry_seek;
                 this.isPacket188Byte = packet188byte;
                 this.first_send_sec = first_send_sec;
@@ -500,7 +502,9 @@ namespace tsfile2u
                                     }
                                 }
 
-                                int send_time = pushPacket2Sender(buf, pos, pcrtime, pattype);
+                                // In direct mode (0, 1) the server sends to the viewer itself; the PAT/PMT/PCR
+                                // copies it also sends here only give the time and the services.
+                                int send_time = (transfer_mode == 0 || transfer_mode == 1) ? 0 : pushPacket2Sender(buf, pos, pcrtime, pattype);
                                 if (send_time < 0) debugWrite("send error");
                                 else if (send_time > 0)
                                 {
@@ -586,8 +590,8 @@ namespace tsfile2u
             bool flag = false;
 
             byte[] buf = new byte[4];
-            int count = 0;
-            // While paused, PAUSE with value 0 is sent about every 150 × 20 ms = 3 s. DoEvents
+            int count = 150;
+            // While paused, PAUSE with value 0 is sent at once, then about every 150 × 20 ms = 3 s. DoEvents
             // keeps the UI responsive while this thread spins.
             while (isPause)
             {

@@ -398,7 +398,7 @@ namespace tsfile2u
                         {
                             read_get_count = SYNC_COUNT - sync_count;
                             ansync_data.Write(buffer, 0, read_get_count);
-                            Array.Copy(buffer, sync_count, buffer, 0, read_get_count);
+                            Array.Copy(buffer, read_get_count, buffer, 0, sync_count);
                             break;
                         }
                     }

@@ -292,6 +292,8 @@ namespace tsfile2u
           }
         }
 
+        // After the last page the same folder is read again from the start (a dialog opened again).
+        if (!list.Contains("NEXT")) now_open_dir = null;
         return (string[])list.ToArray(typeof(string));
       }
       catch (Exception e)

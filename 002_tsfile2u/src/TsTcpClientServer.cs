@@ -483,7 +483,7 @@ namespace tsfile2u
                         {
                             remain_byte = SYNC_COUNT - get_sync_list;
                             ansync_data.Write(get_data, 0, remain_byte);
-                            Array.Copy(get_data, get_sync_list, get_data, 0, remain_byte);
+                            Array.Copy(get_data, remain_byte, get_data, 0, get_sync_list);
                             break;
                         }
                     }
