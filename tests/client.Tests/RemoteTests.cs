@@ -67,6 +67,7 @@ namespace tsfile2u
 			server.Dispose();
 			CommonLog.open(null, false);
 			File.Delete(log);
+			Directory.Delete(dir, true);
 		}
 
 		static int FreePort()
