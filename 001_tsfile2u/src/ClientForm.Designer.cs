@@ -141,13 +141,11 @@ namespace tsfile2u
             this.Controls.Add(this.btnStop);
             this.Controls.Add(this.btnOpen);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.Name = "ClientForm";
             this.Text = "tsfile2u";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ClientForm_FormClosing);
             this.Shown += new System.EventHandler(this.ClientForm_Shown);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ClientForm_KeyDown);
             ((System.ComponentModel.ISupportInitialize)(this.trbSeek)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

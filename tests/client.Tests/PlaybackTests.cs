@@ -97,10 +97,9 @@ namespace tsfile2u
 			Assert.Equal(2, reader.SendService);
 
 			// Ctrl+Right jumps 30 s, past the end: the seek stops at the last second.
-			form.Focus();
-			SendKey(Keys.Control | Keys.Right);
+			Key(form, Keys.Control | Keys.Right);
 			Assert.True(Pump(() => reader.getNowSecond() == reader.getFullSec()));
-			SendKey(Keys.Left);
+			Key(form, Keys.Left);
 			Assert.True(Pump(() => reader.getNowSecond() == reader.getFullSec() - 5));
 
 			long before = new FileInfo(received).Length;
@@ -114,9 +113,11 @@ namespace tsfile2u
 			Assert.Contains(TsFileMaker.PcrPid(2), Pids(sent));
 		}
 
-		void SendKey(Keys key)
+		/// <summary>A key pressed in the main window, wherever the focus is.</summary>
+		internal static void Key(ClientForm form, Keys key)
 		{
-			typeof(ClientForm).GetMethod("ClientForm_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { form, new KeyEventArgs(key) });
+			Message msg = new Message();
+			typeof(ClientForm).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { msg, key });
 		}
 
 		[Fact]

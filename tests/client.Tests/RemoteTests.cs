@@ -258,8 +258,8 @@ namespace tsfile2u
 			// The second service only, from a seek to 5 s before the end (Ctrl+Right past the end, then Left).
 			form.cmbService.SelectedIndex = 2;
 			Call("cmbService_SelectionChangeCommitted", null);
-			Call("ClientForm_KeyDown", new KeyEventArgs(Keys.Control | Keys.Right));
-			Call("ClientForm_KeyDown", new KeyEventArgs(Keys.Left));
+			PlaybackTests.Key(form, Keys.Control | Keys.Right);
+			PlaybackTests.Key(form, Keys.Left);
 			Assert.True(Pump(() => reader.getNowSecond() >= reader.getFullSec() - 5 && !reader.isSeeking));
 			long before = Received;
 			Process viewer = Viewer;
