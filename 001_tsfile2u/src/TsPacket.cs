@@ -760,8 +760,10 @@ namespace tsfile2u
         {
             // The inverse conversion. The result is cast to 32 bits but stored in a 2-byte field,
             // so only the low 16 bits survive.
-            UInt32 mjd = (UInt32)(Math.Ceiling(365.25 * (double)date.Year) + Math.Ceiling((double)date.Year / 400)
-                - Math.Ceiling((double)date.Year / 100) + Math.Ceiling(30.59 * (double)(date.Month - 2)) + (double)date.Day - 678912);
+            // January and February count as months 13 and 14 of the previous year.
+            int year = (date.Month <= 2) ? date.Year - 1 : date.Year;
+            int month = (date.Month <= 2) ? date.Month + 12 : date.Month;
+            UInt32 mjd = (UInt32)((int)(365.25 * year) + year / 400 - year / 100 + (int)(30.59 * (month - 2)) + date.Day - 678912);
 
             return mjd;
         }

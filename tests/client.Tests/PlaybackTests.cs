@@ -136,5 +136,18 @@ namespace tsfile2u
 			Play(ts);
 			Assert.True(Pump(() => form.reader.getNowSecond() >= saved));
 		}
+
+		/// <summary>The TOT sent with the PC time (SendTotType CHANGE_TOT_PC_TIME) carries the right date.</summary>
+		[Fact]
+		public void TotRewrittenWithThePcTimeKeepsTheDate()
+		{
+			byte[] tot = Enumerable.Repeat((byte)0xFF, 188).ToArray();
+			new byte[] { 0x47, 0x40, 0x14, 0x10, 0, 0x73, 0x70, 0x0B, 0, 0, 0, 0, 0, 0xF0, 0x00, 0, 0, 0, 0 }.CopyTo(tot, 0);
+			DateTime date = new DateTime(2023, 7, 15, 12, 34, 56), back;
+			Assert.True(TsPacket.RewriteTOT(tot, 0, date));
+			Assert.Equal(60140, tot[8] << 8 | tot[9]);
+			Assert.True(TsPacket.getTotDatetime(tot, 0, out back));
+			Assert.Equal(date, back);
+		}
 	}
 }
