@@ -35,13 +35,7 @@ namespace tsfile2u
 			string[] args = new string[files.Length + 1];
 			args[0] = ini;
 			files.CopyTo(args, 1);
-			form = new ClientForm(args);
-			SettingForm s = form.settingForm;
-			s.nudViewWaitSecond.Value = 0;
-			s.nudCloseViewProgramDeley.Value = 1;
-			s.txtViewProgramUdp.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
-			s.txtViewArgsUdp.Text = "udp 23457 \"" + Path.Combine(dir, "received.ts") + "\"";
-			s.nudUdpPort.Value = 23457;
+			form = PlaybackTests.ViewerClient(Path.Combine(dir, "received.ts"), args);
 			return form;
 		}
 

@@ -21,18 +21,28 @@ namespace tsfile2u
 			Directory.CreateDirectory(dir);
 			CommonLog.open(null, false);
 			received = Path.Combine(dir, "received.ts");
-			form = new ClientForm(new[] { Path.Combine(dir, "c.ini") });
-			SettingForm s = form.settingForm;
+			form = ViewerClient(received, Path.Combine(dir, "c.ini"));
+			form.Show();
+		}
+
+		/// <summary>
+		/// A client whose viewer is the stand-in, writing what it receives to <paramref name="received"/>
+		/// in each send type, with no wait before sending and a second before the viewer is closed.
+		/// </summary>
+		internal static ClientForm ViewerClient(string received, params string[] args)
+		{
+			ClientForm client = new ClientForm(args);
+			SettingForm s = client.settingForm;
 			s.nudViewWaitSecond.Value = 0;
 			s.nudCloseViewProgramDeley.Value = 1;
 			s.txtViewProgramUdp.Text = s.txtViewProgramTcp.Text = s.txtViewProgramPipe.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
-			s.txtViewArgsUdp.Text = "udp 23456 \"" + received + "\"";
-			s.nudUdpPort.Value = 23456;
-			s.txtViewArgsTcp.Text = "tcp 2239 \"" + received + "\"";
+			s.nudUdpPort.Value = Loopback.FreePort();
+			s.txtViewArgsUdp.Text = "udp " + s.nudUdpPort.Value + " \"" + received + "\"";
 			s.nudTcpPort.Value = 2239;
-			s.txtViewArgsPipe.Text = "pipe 8 \"" + received + "\"";
+			s.txtViewArgsTcp.Text = "tcp 2239 \"" + received + "\"";
 			s.nudPipeNumber.Value = 8;
-			form.Show();
+			s.txtViewArgsPipe.Text = "pipe 8 \"" + received + "\"";
+			return client;
 		}
 
 		public void Dispose()

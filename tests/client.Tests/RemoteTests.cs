@@ -19,7 +19,7 @@ namespace tsfile2u
 	{
 		readonly string dir = Path.Combine(Path.GetTempPath(), "tsf2u_" + Guid.NewGuid().ToString("N"));
 		readonly string received, log;
-		readonly int port = FreePort();
+		readonly int port = Loopback.FreePort();
 		readonly Srv.ServerForm server;
 		readonly ClientForm form;
 
@@ -41,21 +41,12 @@ namespace tsfile2u
 			server.startServer();
 
 			received = Path.Combine(dir, "received.ts");
-			form = new ClientForm(new[] { Path.Combine(dir, "c.ini") });
+			form = PlaybackTests.ViewerClient(received, Path.Combine(dir, "c.ini"));
 			SettingForm s = form.settingForm;
 			s.read_type = 1;
 			s.txtServerAddress.Text = "127.0.0.1";
 			s.nudServerPort.Value = port;
 			s.txtAccessKey.Text = "key";
-			s.nudViewWaitSecond.Value = 0;
-			s.nudCloseViewProgramDeley.Value = 0;
-			s.txtViewProgramUdp.Text = s.txtViewProgramTcp.Text = s.txtViewProgramPipe.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
-			s.nudUdpPort.Value = FreePort();
-			s.txtViewArgsUdp.Text = "udp " + s.nudUdpPort.Value + " \"" + received + "\"";
-			s.nudTcpPort.Value = 2234;
-			s.txtViewArgsTcp.Text = "tcp 2234 \"" + received + "\"";
-			s.nudPipeNumber.Value = 5;
-			s.txtViewArgsPipe.Text = "pipe 5 \"" + received + "\"";
 			form.Show();
 		}
 
@@ -68,15 +59,6 @@ namespace tsfile2u
 			CommonLog.open(null, false);
 			File.Delete(log);
 			Directory.Delete(dir, true);
-		}
-
-		static int FreePort()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int p = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return p;
 		}
 
 		static T Get<T>(object o, string name)
@@ -176,7 +158,7 @@ namespace tsfile2u
 			Assert.Contains("サーバーとの接続が切断されました。", Log);
 
 			// Nothing listening, then a peer that closes at once without a reply.
-			form.settingForm.nudServerPort.Value = FreePort();
+			form.settingForm.nudServerPort.Value = Loopback.FreePort();
 			Browse();
 			Assert.Contains("サーバーとの接続に失敗しました。", Log);
 			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -278,7 +260,7 @@ namespace tsfile2u
 			TsServerListener l = new TsServerListener();
 			Assert.True(l.setServer("127.0.0.1", port, "key"));
 			// Not connected yet: kept, and sent when setFilename connects. The server applies the TOT setting in direct mode.
-			Assert.False(l.setTransferMode(0, FreePort(), 10, 0, 0, false, false, true, TsReader.SendTotType.CHANGE_TOT_PC_TIME, 7, 0, false));
+			Assert.False(l.setTransferMode(0, Loopback.FreePort(), 10, 0, 0, false, false, true, TsReader.SendTotType.CHANGE_TOT_PC_TIME, 7, 0, false));
 			Assert.True(l.setFilename("Movies::c.ts"));
 			object r = typeof(Srv.TsFileServer).GetField("fileReader", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server.server);
 			Func<string, object> f = name => typeof(Srv.TsReader).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(r);

@@ -22,7 +22,7 @@ namespace tsfile2u
 		static readonly byte[] Pat = { 0x00, 0xB0, 0x0D, 0x00, 0x01, 0xC1, 0x00, 0x00, 0x00, 0x01, 0xE1, 0x00, 0xE8, 0xF9, 0x5E, 0x7D };
 		static readonly byte[] Pat2 = { 0x00, 0xB0, 0x0D, 0x00, 0x01, 0xC3, 0x00, 0x00, 0x00, 0x02, 0xE1, 0x10, 0x38, 0x2F, 0xA0, 0xA6 };
 		readonly string dir = Path.Combine(Path.GetTempPath(), "tsf2u_" + Guid.NewGuid().ToString("N"));
-		readonly int port = FreePort();
+		readonly int port = Loopback.FreePort();
 		ServerForm form;
 
 		public ServerTests()
@@ -43,15 +43,6 @@ namespace tsfile2u
 			if (form != null && form.server != null) form.server.closeAll();
 			if (form != null) form.Dispose();
 			Directory.Delete(dir, true);
-		}
-
-		static int FreePort()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int p = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return p;
 		}
 
 		static byte[] Packet(int pid, int cc, byte[] section)
@@ -244,7 +235,7 @@ namespace tsfile2u
 		public void OpenFile_StreamsTheFileInEachTransferMode(int mode)
 		{
 			Start();
-			int data_port = FreePort();
+			int data_port = Loopback.FreePort();
 			MemoryStream got = new MemoryStream();
 			UdpClient udp = mode == 0 ? new UdpClient(new IPEndPoint(IPAddress.Loopback, data_port)) : null;
 			TcpListener tcp = mode == 1 ? new TcpListener(IPAddress.Loopback, data_port) : null;
@@ -375,7 +366,7 @@ namespace tsfile2u
 			TsFileServer first = form.server;
 			form.btnApply_Click(null, null);
 			Assert.Same(first, form.server);
-			int new_port = FreePort();
+			int new_port = Loopback.FreePort();
 			form.nudPort.Value = new_port;
 			form.txtAccessKey.Text = "new";
 			form.btnApply_Click(null, null);
