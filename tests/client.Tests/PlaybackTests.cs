@@ -27,13 +27,14 @@ namespace tsfile2u
 
 		/// <summary>
 		/// A client whose viewer is the stand-in, writing what it receives to <paramref name="received"/>
-		/// in each send type, with no wait before sending and a second before the viewer is closed.
+		/// in each send type, with a second for the viewer to start before sending and a second
+		/// after the end before it is closed.
 		/// </summary>
 		internal static ClientForm ViewerClient(string received, params string[] args)
 		{
 			ClientForm client = new ClientForm(args);
 			SettingForm s = client.settingForm;
-			s.nudViewWaitSecond.Value = 0;
+			s.nudViewWaitSecond.Value = 1;
 			s.nudCloseViewProgramDeley.Value = 1;
 			s.txtViewProgramUdp.Text = s.txtViewProgramTcp.Text = s.txtViewProgramPipe.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tsviewer");
 			s.nudUdpPort.Value = Loopback.FreePort();
