@@ -92,7 +92,6 @@ namespace tsfile2u
             this.btnOk.TabIndex = 6;
             this.btnOk.Text = "登録";
             this.btnOk.UseVisualStyleBackColor = true;
-            this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // btnCancel
             // 

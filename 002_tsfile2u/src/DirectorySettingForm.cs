@@ -32,8 +32,9 @@ namespace tsfile2u
         }
 
         /// <summary>
-        /// btnOk has DialogResult.OK, so any click closes the dialog; this flag lets FormClosing
-        /// veto that close when validation fails, and it is cleared after each use.
+        /// btnOk has DialogResult.OK, so any click closes the dialog; the entry is checked when that
+        /// close begins (Mono raises FormClosing before the button's Click), and this flag lets
+        /// FormClosing veto the close when the check fails. It is cleared after each use.
         /// </summary>
         private bool cancel_close=false;
         private void btnOk_Click(object sender, EventArgs e)
@@ -65,6 +66,7 @@ namespace tsfile2u
 
         private void DirectorySettingForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (DialogResult == DialogResult.OK) btnOk_Click(sender, e);
             e.Cancel = cancel_close;
             cancel_close = false;
         }

@@ -394,6 +394,33 @@ namespace tsfile2u
 			}
 		}
 
+		/// <summary>A folder that does not exist, then an alias already listed: each gives its message and the dialog stays open; a right entry then is added and saved.</summary>
+		[Fact]
+		public void Folders_AMistakeInTheDialogKeepsItOpen()
+		{
+			Start("path0={a}\r\nalias0=Movies\r\nsub0=1\r\n", true);
+			string[][] entries = { new[] { "", "" }, new[] { Path.Combine(dir, "b"), "Movies" }, new[] { Path.Combine(dir, "b"), "Other" } };
+			int clicked = 0, boxes = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+				if (box != null) { boxes++; box.Close(); return; }
+				DirectorySettingForm d = Application.OpenForms.OfType<DirectorySettingForm>().FirstOrDefault();
+				if (d == null || clicked > boxes || clicked == entries.Length) return;
+				d.Controls.Find("txtDirectory", true)[0].Text = entries[clicked][0];
+				d.Controls.Find("txtAlias", true)[0].Text = entries[clicked][1];
+				clicked++;
+				d.BeginInvoke((Action)(() => ((Button)d.Controls.Find("btnOk", true)[0]).PerformClick()));
+			};
+			timer.Start();
+			((Button)form.Controls.Find("btnAdd", true)[0]).PerformClick();
+			timer.Dispose();
+			Assert.Equal(new[] { 3, 2 }, new[] { clicked, boxes });
+			Assert.NotNull(form.rootDirs.searchRootDir("Other::"));
+			Assert.Contains("alias1=Other", File.ReadAllText(Path.Combine(dir, "s.ini")));
+		}
+
 		[Fact]
 		public void Rules_AliasMatching()
 		{
