@@ -489,6 +489,9 @@ namespace tsfile2u {
 		}
 
 		internal bool push(byte[] data, int start, TsProgramTable parent) {
+			// The table is locked first, as analyzePat does, so a reader holding it never finds this
+			// PMT's service missing while it is taken out and filed again below.
+			lock(parent)
 			lock(this) {
 				//最後に受け取ったPMTパケットを保存
 				if(TsPacket.getPayloadUnitStartIndicator(data, start)) {

@@ -446,6 +446,32 @@ namespace tsfile2u
 			Assert.False(section.isError);
 		}
 
+		/// <summary>A PMT that changes is filed again in one step: a reader holding the table's lock always finds its service.</summary>
+		[Fact]
+		public void Rules_AChangingPmtNeverLeavesTheServiceList()
+		{
+			TsProgramTable table = new TsProgramTable();
+			table.push(Packet(0, 0, Pat), 0);
+			bool missing = false;
+			int pushes = 0;
+			Thread reader = new Thread(() =>
+			{
+				while (pushes < 20000) lock (table) missing |= table.ServiceList[1] == null;
+			});
+			reader.Start();
+			for (; pushes < 20000; pushes++)
+			{
+				// PMT of service 1: PCR PID 0x101, one stream whose PID changes each time.
+				byte[] pmt = { 0x02, 0xB0, 0x12, 0x00, 0x01, 0xC1, 0x00, 0x00, 0xE1, 0x01, 0xF0, 0x00, 0x02, 0xE1, (byte)(2 + pushes % 2), 0xF0, 0x00, 0, 0, 0, 0 };
+				uint crc = CommonMethod.crc32(pmt, 0, 17);
+				for (int i = 0; i < 4; i++) pmt[17 + i] = (byte)(crc >> (24 - i * 8));
+				table.push(Packet(0x100, pushes, pmt), 0);
+			}
+			reader.Join();
+			Assert.Single(table.ServiceList);
+			Assert.False(missing);
+		}
+
 		[Theory]
 		[InlineData(1, 3145728)]
 		[InlineData(5000, 3760000)]
