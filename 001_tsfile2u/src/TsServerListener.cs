@@ -408,9 +408,14 @@ namespace tsfile2u
             return true;
         }
 
+        /// <summary>
+        /// 次のファイルを同じ接続で開くときは、停止で接続を切らない（サーバーは接続中のOPEN_FILEで前のファイルを止めて開き直す）
+        /// </summary>
+        internal bool keep_connect = false;
+
         protected override bool close()
         {
-            closeConnect(false);
+            if (!keep_connect) closeConnect(false);
             return base.close();
         }
         #endregion

@@ -196,6 +196,21 @@ namespace tsfile2u
 			Assert.Null(form.reader);
 		}
 
+		/// <summary>Another server file chosen while one plays is played, on the same connection, to its end.</summary>
+		[Fact]
+		public void Play_AnotherFileChosenDuringAPlayIsPlayed()
+		{
+			form.settingForm.transfer_via_client = true;
+			Play("Movies::a.ts");
+			Assert.True(Pump(() => form.reader != null && form.reader.getNowSecond() >= 2));
+			Play("Movies::c.ts");
+			Process viewer = Viewer;
+			Assert.True(Pump(() => viewer.HasExited), "plays to the end: " + Log);
+			byte[] ts = File.ReadAllBytes(Path.Combine(dir, "m", "c.ts")), sent = File.ReadAllBytes(received);
+			Assert.True(sent.Skip(sent.Length - ts.Length).SequenceEqual(ts), sent.Length + " bytes received: " + Log);
+			Assert.Equal("", Log);
+		}
+
 		static bool Pump(Func<bool> until) { return PlaybackTests.Pump(until); }
 
 		void Call(string handler, object e)
