@@ -140,11 +140,10 @@ namespace tsfile2u
             this.Controls.Add(this.btnPause);
             this.Controls.Add(this.btnStop);
             this.Controls.Add(this.btnOpen);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-            this.MaximizeBox = false;
             this.Name = "ClientForm";
             this.Text = "tsfile2u";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ClientForm_FormClosing);
+            this.Resize += new System.EventHandler(this.ClientForm_Resize);
             this.Shown += new System.EventHandler(this.ClientForm_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.trbSeek)).EndInit();
             this.ResumeLayout(false);

@@ -211,6 +211,29 @@ namespace tsfile2u
 			Assert.Equal("", Log);
 		}
 
+		/// <summary>A packet count saved in the settings during a play reaches the server, and the play goes on.</summary>
+		[Fact]
+		public void Play_SettingsSavedDuringAPlayReachTheServer()
+		{
+			form.settingForm.transfer_via_client = true;
+			Play("Movies::a.ts");
+			Assert.True(Pump(() => form.reader != null && form.reader.getNowSecond() >= 1));
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				if (!form.settingForm.Visible) return;
+				form.settingForm.nudTransferPacketCount.Value = 321;
+				Get<Button>(form.settingForm, "btnOk").PerformClick();
+			};
+			timer.Start();
+			Call("btnSetting_Click", null);
+			timer.Dispose();
+			object sender = typeof(Srv.TsFileServer).GetField("sender", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server.server);
+			Assert.Equal(321, ((Srv.TsPacketSender)sender).PacketCount);
+			int now = form.reader.getNowSecond();
+			Assert.True(Pump(() => form.reader != null && form.reader.getNowSecond() > now), "plays on: " + Log);
+		}
+
 		static bool Pump(Func<bool> until) { return PlaybackTests.Pump(until); }
 
 		void Call(string handler, object e)
