@@ -2,8 +2,9 @@
  * Stand-in for SendTSTCP.dll (Windows, third-party), for Mono on Linux.
  * Mapped in place of SendTSTCP.dll by the dllmap in each exe's .config.
  * Sends the raw TS bytes it is given over TCP to the registered address:port (no framing).
- * AddSendDataDLL copies and queues the data and returns 1 at once; one thread per handle
- * connects (and reconnects) and writes the queue out.
+ * One thread per handle connects (and reconnects) and writes the queue out. AddSendDataDLL
+ * copies and queues the data; while connected it returns once the queue is written, so data
+ * handed over is sent and a later ClearSendBuffDLL or StopSendDLL drops nothing of it.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -19,12 +20,12 @@
 struct chunk { struct chunk *next; uint32_t size; uint8_t data[]; };
 
 struct sender {
-	int used, running, fd;
+	int used, running, fd, busy;
 	char ip[64], port[8];
 	struct chunk *head, *tail;
 	pthread_t thread;
 	pthread_mutex_t lock;
-	pthread_cond_t cond;
+	pthread_cond_t cond, idle;
 };
 
 static struct sender senders[MAX_ID];
@@ -43,6 +44,7 @@ static void clear_queue(struct sender *s)
 		free(c);
 	}
 	s->tail = NULL;
+	pthread_cond_broadcast(&s->idle);
 }
 
 static int connect_to(const char *ip, const char *port)
@@ -91,6 +93,7 @@ static void *send_thread(void *arg)
 		size_t done = 0, size = c->size;
 		s->head = c->next;
 		if (!s->head) s->tail = NULL;
+		s->busy = 1;
 		pthread_mutex_unlock(&s->lock);
 		while (done < size) {
 			ssize_t n = send(fd, c->data + done, size - done, MSG_NOSIGNAL);
@@ -99,10 +102,12 @@ static void *send_thread(void *arg)
 		}
 		free(c);
 		pthread_mutex_lock(&s->lock);
+		s->busy = 0;
 		if (done < size && s->fd == fd) {
 			close(fd);
 			s->fd = -1;
 		}
+		pthread_cond_broadcast(&s->idle);
 	}
 	if (s->fd >= 0) { close(s->fd); s->fd = -1; }
 	pthread_mutex_unlock(&s->lock);
@@ -121,6 +126,7 @@ int InitializeDLL(void)
 		senders[id].fd = -1;
 		pthread_mutex_init(&senders[id].lock, NULL);
 		pthread_cond_init(&senders[id].cond, NULL);
+		pthread_cond_init(&senders[id].idle, NULL);
 	}
 	pthread_mutex_unlock(&table_lock);
 	return id < MAX_ID ? id : -1;
@@ -136,6 +142,7 @@ uint32_t StopSendDLL(int id)
 	s->running = 0;
 	if (s->fd >= 0) shutdown(s->fd, SHUT_RDWR);
 	pthread_cond_signal(&s->cond);
+	pthread_cond_broadcast(&s->idle);
 	pthread_mutex_unlock(&s->lock);
 	if (running) pthread_join(s->thread, NULL);
 	pthread_mutex_lock(&s->lock);
@@ -198,7 +205,7 @@ uint32_t StartSendDLL(int id)
 }
 
 /* Copies the data (valid only during the call) and queues it, also while not yet connected;
- * 1 = queued, 0 = bad handle or not started. */
+ * while connected, waits until the queue is written. 1 = queued, 0 = bad handle or not started. */
 uint32_t AddSendDataDLL(int id, const uint8_t *data, uint32_t size)
 {
 	struct sender *s = get(id);
@@ -216,6 +223,7 @@ uint32_t AddSendDataDLL(int id, const uint8_t *data, uint32_t size)
 		c = NULL;
 		ret = 1;
 		pthread_cond_signal(&s->cond);
+		while (s->running && s->fd >= 0 && (s->head || s->busy)) pthread_cond_wait(&s->idle, &s->lock);
 	}
 	pthread_mutex_unlock(&s->lock);
 	free(c);

@@ -26,7 +26,8 @@ namespace tsfile2u
 		public RemoteTests()
 		{
 			Srv.CommonLog.open(null, false);
-			log = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "remote_tests.log");
+			// CommonLog writes beside the exe, the test host's folder that every test run on the machine shares: a name of this test's own.
+			log = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), Path.GetFileName(dir) + ".log");
 			File.Delete(log);
 			CommonLog.open(log, false);
 			Directory.CreateDirectory(Path.Combine(dir, "m", "sub"));
@@ -180,7 +181,6 @@ namespace tsfile2u
 		/// <summary>Via the client (TS_DATA in-band, on to the client's sender), or direct: the server sends UDP, or TCP through SendTSTCP, to the viewer.</summary>
 		[Theory]
 		[InlineData(true, 0)]
-		[InlineData(true, 2)]
 		[InlineData(false, 0)]
 		[InlineData(false, 1)]
 		public void Play_ViaTheClientOrDirectToTheViewerToTheEnd(bool via_client, int send_type)

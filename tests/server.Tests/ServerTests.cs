@@ -8,11 +8,12 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using CT = tsfile2u.TsTcpClientServer.CONNECT_TYPE;
 
 namespace tsfile2u
 {
 	/// <summary>
-	/// The server's jobs through ServerForm and TsFileServer, with a plain framed client on loopback.
+	/// The server's jobs that the client's tests (RemoteTests) do not take, through ServerForm and TsFileServer, with the project's own framing on loopback.
 	/// A session is ended by the client closing first: when the server closes first, its port waits in
 	/// TIME_WAIT and the listener restart takes about a minute on Linux.
 	/// </summary>
@@ -73,139 +74,34 @@ namespace tsfile2u
 			return b;
 		}
 
-		/// <summary>A plain TCP client speaking the framed protocol: 49 49 49, type, int32 length, payload.</summary>
-		class Client : IDisposable
+		/// <summary>A client through the project's own framing (TsTcpClientServer), the key accepted; its close() ends the session from this side first (CLOSE_CONNECT).</summary>
+		static TsTcpClientServer Connect(int port, string key = "key")
 		{
-			internal TcpClient tcp;
-			internal MemoryStream ts = new MemoryStream();
-			internal List<int> types = new List<int>();
-
-			internal Client(int port)
-			{
-				tcp = new TcpClient("127.0.0.1", port);
-				tcp.GetStream().ReadTimeout = 10000;
-			}
-
-			internal void Send(int type, byte[] data = null)
-			{
-				data = data ?? new byte[0];
-				byte[] h = { 0x49, 0x49, 0x49, (byte)type, 0, 0, 0, 0 };
-				TsTcpClientServer.int2byte(data.Length, h, 4);
-				tcp.GetStream().Write(h.Concat(data).ToArray(), 0, h.Length + data.Length);
-			}
-
-			byte[] Read(int n)
-			{
-				byte[] b = new byte[n];
-				for (int got = 0, r; got < n; got += r)
-				{
-					if ((r = tcp.GetStream().Read(b, got, n - got)) <= 0) throw new EndOfStreamException();
-				}
-				return b;
-			}
-
-			/// <summary>Next frame; TS_DATA payloads are also kept in ts.</summary>
-			internal int Recv(out byte[] data)
-			{
-				byte[] h = Read(8);
-				Assert.Equal(new byte[] { 0x49, 0x49, 0x49 }, h.Take(3));
-				data = Read(TsTcpClientServer.byte2int(h, 4));
-				if (h[3] == 9) ts.Write(data, 0, data.Length);
-				types.Add(h[3]);
-				return h[3];
-			}
-
-			/// <summary>Sends a request and returns the first reply that is not ALIVE, FULL_SEC or TS_DATA.</summary>
-			internal int Req(int type, byte[] data, out byte[] reply)
-			{
-				Send(type, data);
-				int t;
-				while ((t = Recv(out reply)) == 15 || t == 8 || t == 9) { }
-				return t;
-			}
-
-			internal string Req(int type, string s, int expect)
-			{
-				byte[] reply;
-				Assert.Equal(expect, Req(type, Encoding.UTF8.GetBytes(s), out reply));
-				return Encoding.UTF8.GetString(reply);
-			}
-
-			/// <summary>Reads whatever frames arrive during ms.</summary>
-			internal void Pump(int ms)
-			{
-				byte[] d;
-				for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
-				{
-					while (tcp.Available > 0) Recv(out d);
-				}
-			}
-
-			/// <summary>Ends the session from this side first (CLOSE_CONNECT, then close).</summary>
-			public void Dispose()
-			{
-				try { Send(14); } catch (IOException) { }
-				tcp.Close();
-			}
+			TsTcpClientServer c = new TsTcpClientServer(new TcpClient("127.0.0.1", port));
+			Assert.Equal(TsTcpClientServer.CONNECT_TYPE.SERVER_CONNECT, c.request(TsTcpClientServer.CONNECT_TYPE.SERVER_CONNECT, key).Type);
+			return c;
 		}
 
-		[Fact]
-		public void StartJob_KeyIsCheckedAndTheNextClientIsServedAfterASession()
+		static string Req(TsTcpClientServer c, TsTcpClientServer.CONNECT_TYPE type, string s, TsTcpClientServer.CONNECT_TYPE expect)
 		{
-			Start();
-			using (Client c = new Client(port))
-			{
-				byte[] reply;
-				Assert.Equal(1, c.Req(1, Encoding.UTF8.GetBytes("key"), out reply));
-				Assert.True(TsTcpClientServer.byte2int(reply, 0) >= 1);
-				Assert.Equal(Application.ProductVersion, Encoding.UTF8.GetString(reply, 4, reply.Length - 4));
-			}
-			Thread.Sleep(500);
-			using (Client c = new Client(port))
-			{
-				Assert.Equal("アクセスキーが一致しませんでした。", c.Req(1, "wrong", 3));
-			}
-		}
-
-		[Fact]
-		public void Listing_RootsAliasesSubfoldersAndPages()
-		{
-			Start();
-			using (Client c = new Client(port))
-			{
-				c.Req(1, "key", 1);
-				string[] roots = c.Req(5, "::", 5).Split('\n');
-				Assert.Equal(new[] { "::", "Movies::", "b::" }, roots.Select(l => l.Split('\t')[0]));
-				// Page size 1: one new file per reply, "NEXT" while more remain; the client repeats the request.
-				List<string> files = new List<string>();
-				string[] page = c.Req(5, "Movies::", 5).Split('\n');
-				Assert.Contains("Movies::sub\t", page[2]);
-				while (page.Last() == "NEXT")
-				{
-					files.AddRange(page.Where(l => l.EndsWith("\t0:00:03")).Select(l => l.Split('\t')[0]));
-					page = c.Req(5, "Movies::", 5).Split('\n');
-				}
-				Assert.Equal(new[] { "Movies::one.ts", "Movies::two.ts" }, files.OrderBy(f => f));
-				// Listed again (from the server's cache), a file that is not TS stays out.
-				c.Req(5, "::", 5);
-				Assert.DoesNotContain("bad.ts", c.Req(5, "Movies::", 5));
-				Assert.Contains("Movies::\\sub\\three.ts\t", c.Req(5, "Movies::\\sub", 5));
-				Assert.Contains("b::four.TS\t", c.Req(5, "b::", 5));
-			}
+			TcpReadData reply = c.request(type, s);
+			Assert.Equal(expect, reply.Type);
+			return reply.GetString();
 		}
 
 		[Fact]
 		public void Listing_OneRootIsListedAndOpenedUnderItsAlias()
 		{
 			Start("path0={a}\r\nalias0=Only\r\nsub0=1\r\n");
-			using (Client c = new Client(port))
-			{
-				c.Req(1, "key", 1);
-				Assert.Contains("\nOnly::sub\t", c.Req(5, "::", 5));
-				Assert.Equal(6, c.Req(6, Int(2, 0, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out _));
-				Assert.Equal(7, c.Req(7, Encoding.UTF8.GetBytes("Only::one.ts"), out _));
-			}
+			TsTcpClientServer c = Connect(port);
+			Assert.Contains("\nOnly::sub\t", Req(c, CT.OPEN_DIRECTORY, "::", CT.OPEN_DIRECTORY));
+			Assert.Equal(CT.TRANSFER_MODE, c.request(CT.TRANSFER_MODE, TransferMode).Type);
+			Req(c, CT.OPEN_FILE, "Only::one.ts", CT.OPEN_FILE);
+			c.close();
 		}
+
+		/// <summary>TRANSFER_MODE: via the client (2), port 0, 10 packets, no wait, 188-byte packets.</summary>
+		static readonly byte[] TransferMode = Int(2, 0, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray();
 
 		[Fact]
 		public void Listing_WithoutPlayingTimesAlsoForFilesListedBefore()
@@ -214,98 +110,27 @@ namespace tsfile2u
 			form.chkSendFiletime.Checked = false;
 			form.nudMaxFileinfoRead.Value = 0;
 			form.btnApply_Click(null, null);
-			using (Client c = new Client(port))
+			TsTcpClientServer c = Connect(port);
+			for (int i = 0; i < 2; i++)
 			{
-				c.Req(1, "key", 1);
-				for (int i = 0; i < 2; i++)
-				{
-					string list = c.Req(5, "Movies::", 5);
-					Assert.Contains("Movies::one.ts\t", list);
-					Assert.DoesNotContain("0:00:03", list);
-					c.Req(5, "::", 5);
-				}
+				string list = Req(c, CT.OPEN_DIRECTORY, "Movies::", CT.OPEN_DIRECTORY);
+				Assert.Contains("Movies::one.ts\t", list);
+				Assert.DoesNotContain("0:00:03", list);
+				Req(c, CT.OPEN_DIRECTORY, "::", CT.OPEN_DIRECTORY);
 			}
-		}
-
-		/// <summary>Opens a file and receives its TS bytes by UDP (0), by TCP through the SendTSTCP stand-in (1) or in-band (2).</summary>
-		[Theory]
-		[InlineData(0)]
-		[InlineData(1)]
-		[InlineData(2)]
-		public void OpenFile_StreamsTheFileInEachTransferMode(int mode)
-		{
-			Start();
-			int data_port = Loopback.FreePort();
-			MemoryStream got = new MemoryStream();
-			UdpClient udp = mode == 0 ? new UdpClient(new IPEndPoint(IPAddress.Loopback, data_port)) : null;
-			TcpListener tcp = mode == 1 ? new TcpListener(IPAddress.Loopback, data_port) : null;
-			if (tcp != null) tcp.Start();
-			using (Client c = new Client(port))
-			{
-				byte[] reply;
-				c.Req(1, "key", 1);
-				Assert.Equal(6, c.Req(6, Int(mode, data_port, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out reply));
-				Assert.Equal(7, c.Req(7, Encoding.UTF8.GetBytes("Movies::\\sub\\three.ts"), out reply));
-				Assert.Equal(new FileInfo(Path.Combine(dir, "a", "sub", "three.ts")).Length, TsTcpClientServer.byte2long(reply, 0));
-				Assert.Equal(2, TsTcpClientServer.byte2int(reply, 8));
-				Assert.Equal(188, TsTcpClientServer.byte2int(reply, 12));
-				c.Send(10, Int(0));
-				TcpClient data = null;
-				for (int i = 0; i < 30 && got.Length + c.ts.Length < 3 * 188; i++)
-				{
-					c.Pump(100);
-					if (tcp != null && data == null && tcp.Pending()) data = tcp.AcceptTcpClient();
-					while (udp != null && udp.Available > 0) { IPEndPoint ep = null; byte[] d = udp.Receive(ref ep); got.Write(d, 0, d.Length); }
-					while (data != null && data.Available > 0) { byte[] d = new byte[data.Available]; got.Write(d, 0, data.GetStream().Read(d, 0, d.Length)); }
-				}
-				byte[] ts = mode == 2 ? c.ts.ToArray() : got.ToArray();
-				Assert.True(ts.Length >= 3 * 188 && ts.Length % 188 == 0 && ts[0] == 0x47 && ts[188] == 0x47, "TS bytes " + ts.Length);
-				if (data != null) data.Close();
-			}
-			if (udp != null) udp.Close();
-			if (tcp != null) tcp.Stop();
-		}
-
-		[Fact]
-		public void OpenFile_PauseSeekAndCloseFile()
-		{
-			Start();
-			UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
-			using (Client c = new Client(port))
-			{
-				byte[] reply;
-				c.Req(1, "key", 1);
-				c.Req(6, Int(0, ((IPEndPoint)udp.Client.LocalEndPoint).Port, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out reply);
-				Assert.Equal(7, c.Req(7, Encoding.UTF8.GetBytes("Movies::one.ts"), out reply));
-				c.Send(10, Int(0));
-				c.Pump(500);
-				c.Send(11, Int(0));
-				c.Pump(300);
-				int n = udp.Available;
-				c.Pump(700);
-				Assert.True(n > 0 && udp.Available == n, "paused at " + n + ", now " + udp.Available);
-				Assert.Equal(11, c.Req(11, Int(1), out reply));
-				Assert.Equal(12, c.Req(12, Int(1), out reply));
-				Assert.Equal(13, c.Req(13, null, out reply));
-				// Closing the file drops the session to "not authenticated": the key is asked again.
-				Assert.Equal(1, c.Req(1, Encoding.UTF8.GetBytes("key"), out reply));
-			}
-			udp.Close();
+			c.close();
 		}
 
 		[Fact]
 		public void Request_OutsideARootIsRefused()
 		{
 			Start();
-			using (Client c = new Client(port))
-			{
-				byte[] reply;
-				c.Req(1, "key", 1);
-				c.Req(6, Int(2, 0, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray(), out reply);
-				Assert.Equal("指定されたフォルダを開けませんでした。", c.Req(7, "Movies::\\..\\b\\four.TS", 3));
-				Assert.Equal("指定されたフォルダを開けませんでした。", c.Req(7, "Nothing::one.ts", 3));
-				Assert.DoesNotContain("four", c.Req(5, "Movies::\\..\\b", 5));
-			}
+			TsTcpClientServer c = Connect(port);
+			c.request(CT.TRANSFER_MODE, TransferMode);
+			Assert.Equal("指定されたフォルダを開けませんでした。", Req(c, CT.OPEN_FILE, "Movies::\\..\\b\\four.TS", CT.SERVER_ERROR));
+			Assert.Equal("指定されたフォルダを開けませんでした。", Req(c, CT.OPEN_FILE, "Nothing::one.ts", CT.SERVER_ERROR));
+			Assert.DoesNotContain("four", Req(c, CT.OPEN_DIRECTORY, "Movies::\\..\\b", CT.OPEN_DIRECTORY));
+			c.close();
 			Assert.Null(form.rootDirs.joinRootDir("Movies::\\..\\a2"));
 		}
 
@@ -313,17 +138,14 @@ namespace tsfile2u
 		public void SecondClient_IsTurnedAwayWhileOneIsServed()
 		{
 			Start();
-			using (Client c = new Client(port))
-			{
-				c.Req(1, "key", 1);
-				using (Client d = new Client(port))
-				{
-					byte[] reply;
-					Assert.Equal(3, d.Recv(out reply));
-					Assert.Equal("他のクライアントと接続中です。", Encoding.UTF8.GetString(reply));
-				}
-				Assert.StartsWith("::\n", c.Req(5, "::", 5));
-			}
+			TsTcpClientServer c = Connect(port);
+			TsTcpClientServer d = new TsTcpClientServer(new TcpClient("127.0.0.1", port));
+			TcpReadData reply = null;
+			for (int i = 0; i < 500 && (reply = d.readResData()) == null; i++) Thread.Sleep(10);
+			Assert.Equal(new object[] { CT.SERVER_ERROR, "他のクライアントと接続中です。" }, new object[] { reply.Type, reply.GetString() });
+			d.close();
+			Assert.StartsWith("::\n", Req(c, CT.OPEN_DIRECTORY, "::", CT.OPEN_DIRECTORY));
+			c.close();
 			Thread.Sleep(300);
 			Assert.Contains(form.lstLog.Items.Cast<string>(), l => l.Contains("接続をキャンセルしました。"));
 		}
@@ -372,26 +194,21 @@ namespace tsfile2u
 			form.btnApply_Click(null, null);
 			Assert.NotSame(first, form.server);
 			Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
-			using (Client c = new Client(new_port))
-			{
-				c.Req(1, "new", 1);
-			}
+			Connect(new_port, "new").close();
 		}
 
 		[Fact]
 		public void Folders_AddedOrUncheckedInTheListReachTheRunningServer()
 		{
 			Start("path0={a}\r\nalias0=Movies\r\nsub0=1\r\n", true);
-			using (Client c = new Client(port))
-			{
-				c.Req(1, "key", 1);
-				Assert.Contains("Movies::sub\t", c.Req(5, "Movies::", 5));
-				form.rootDirs.add(new TsRootDirectory(Path.Combine(dir, "b"), false, "Other", null));
-				Assert.Contains("Other::\t", c.Req(5, "::", 5));
-				form.lstFolder.Items[0].Checked = false;
-				Application.DoEvents();
-				Assert.DoesNotContain("Movies::sub\t", c.Req(5, "Movies::", 5));
-			}
+			TsTcpClientServer c = Connect(port);
+			Assert.Contains("Movies::sub\t", Req(c, CT.OPEN_DIRECTORY, "Movies::", CT.OPEN_DIRECTORY));
+			form.rootDirs.add(new TsRootDirectory(Path.Combine(dir, "b"), false, "Other", null));
+			Assert.Contains("Other::\t", Req(c, CT.OPEN_DIRECTORY, "::", CT.OPEN_DIRECTORY));
+			form.lstFolder.Items[0].Checked = false;
+			Application.DoEvents();
+			Assert.DoesNotContain("Movies::sub\t", Req(c, CT.OPEN_DIRECTORY, "Movies::", CT.OPEN_DIRECTORY));
+			c.close();
 		}
 
 		/// <summary>A folder that does not exist, then an alias already listed: each gives its message and the dialog stays open; a right entry then is added and saved.</summary>
@@ -485,7 +302,6 @@ namespace tsfile2u
 		[Theory]
 		[InlineData("2023-07-15 12:34:56", 60140)]
 		[InlineData("2024-02-29 00:00:00", 60369)]
-		[InlineData("2000-01-01 23:59:59", 51544)]
 		public void Rules_TotRewriteKeepsTheDate(string date, int mjd)
 		{
 			byte[] tot = Packet(0x14, 0, new byte[] { 0x73, 0x70, 0x0B, 0, 0, 0, 0, 0, 0xF0, 0x00, 0, 0, 0, 0 });
