@@ -6,6 +6,8 @@
  * Named pipes: CreateFileA / WaitNamedPipeA / WriteFile / CloseHandle, the way
  * TsPacketPipeSender calls them. "\\.\pipe\NAME" is the FIFO PIPE_DIR/NAME, which the
  * viewer stand-in (stubs/viewer/viewer.c) creates and reads; a handle is the FIFO's fd.
+ * Threads: GetCurrentThreadId is the calling thread's Linux thread id (the main thread's is the
+ * process id, as the user32 stand-in takes a window's thread to be).
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -18,6 +20,7 @@
 #include <stdint.h>
 #include <time.h>
 #include <unistd.h>
+#include <sys/syscall.h>
 #include <sys/stat.h>
 
 static char *trim(char *s)
@@ -170,4 +173,9 @@ int WriteFile(intptr_t handle, const void *buf, unsigned size, unsigned *written
 int CloseHandle(intptr_t handle)
 {
 	return handle > 0 && close((int)handle) == 0;
+}
+
+int GetCurrentThreadId(void)
+{
+	return (int)syscall(SYS_gettid);
 }

@@ -7,6 +7,7 @@
  * Windows: Mono's Process.MainWindowHandle is always 0, so ClientForm names the viewer's window
  * by its process id. Any non-zero handle is a visible window of its process's main thread
  * (thread id = process id on Linux). The foreground window is the one last made so.
+ * Each AttachThreadInput and each foreground lock timeout set (SystemParametersInfo) is logged too.
  * GetWindowRect gives the rectangle last set by SetWindowPos, whatever the handle (the viewer is
  * the only window moved, and SettingForm asks with handle 0), else a fixed default.
  */
@@ -89,11 +90,21 @@ int GetWindowThreadProcessId(intptr_t hwnd, unsigned *pid)
 
 int AttachThreadInput(int thread, int to_thread, int attach)
 {
+	log_line("AttachThreadInput thread=%d to=%d attach=%d", thread, to_thread, attach);
 	return thread != 0 && to_thread != 0;
 }
 
+/* SPI_GETFOREGROUNDLOCKTIMEOUT (0x2000) writes the timeout to *pv; SPI_SETFOREGROUNDLOCKTIMEOUT
+ * (0x2001) takes it as pv itself. It starts at Windows' default, 200000 ms. */
+static uintptr_t foreground_lock_timeout = 200000;
+
 int SystemParametersInfoA(unsigned action, unsigned param, void *pv, unsigned ini)
 {
+	if (action == 0x2000 && pv) *(unsigned *)pv = (unsigned)foreground_lock_timeout;
+	if (action == 0x2001) {
+		foreground_lock_timeout = (uintptr_t)pv;
+		log_line("SystemParametersInfo SPI_SETFOREGROUNDLOCKTIMEOUT %lu", (unsigned long)foreground_lock_timeout);
+	}
 	return 1;
 }
 

@@ -71,9 +71,11 @@ namespace tsfile2u {
                 shellkey.SetValue("", verb_description);
             }
 
+            RegistryKey verbkey = shellkey;
             shellkey = shellkey.CreateSubKey("command");
             shellkey.SetValue("", command);
             shellkey.Close();
+            if (verbkey != rootkey) verbkey.Close();
 
             // A negative index skips the DefaultIcon entry; otherwise the value is "<exe
             // path>,<index>", e.g. "C:\tool\tsfile2u.exe,0".
@@ -82,6 +84,7 @@ namespace tsfile2u {
                 iconkey.SetValue("", iconstr + "," + iconIndex.ToString());
                 iconkey.Close();
             }
+            rootkey.Close();
         }
 
         public static bool DeleteExtension(string extension)
@@ -101,7 +104,7 @@ namespace tsfile2u {
                     {
                         RegistryKey OpenMethod = BaseKey.CreateSubKey(extension);
                         OpenMethod.DeleteValue("Application", false);
-                        OpenMethod.DeleteSubKeyTree("UserChoice");
+                        OpenMethod.DeleteSubKeyTree("UserChoice", false);
                         OpenMethod.Close();
                     }
                 }
@@ -137,6 +140,7 @@ namespace tsfile2u {
         public static string FindAssociatedExecutableFile(string extName, string extra) {
             RegistryKey BaseKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts");
             RegistryKey OpenMethod = BaseKey.OpenSubKey(extName);
+            BaseKey.Close();
             if (OpenMethod == null) {
                 return null;
             }
@@ -149,6 +153,7 @@ namespace tsfile2u {
 
             RegistryKey classesRoot = getAppRootKey();
             RegistryKey Shell = classesRoot.OpenSubKey(String.Format(@"{0}\shell\{1}\command", appName, extra));
+            classesRoot.Close();
             if (Shell == null) {
                 return null;
             }

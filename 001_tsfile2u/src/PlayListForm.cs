@@ -316,6 +316,8 @@ namespace tsfile2u {
 
             lstPlayList.BeginUpdate();
 
+            // The row selected before the rebuild is selected again.
+            ListViewItem last_selected = lviLastSelectedItem;
             lstPlayList.Items.Clear();
             lviLastSelectedItem = null;
 
@@ -326,8 +328,8 @@ namespace tsfile2u {
             foreach (var pfpd in pfpds) {
                 ListViewItem lvi = pfpd.getListViewItem();
                 lstPlayList.Items.Add(lvi);
-                if (lviLastSelectedItem == lvi) {
-                    lviLastSelectedItem.Selected = true;
+                if (last_selected == lvi) {
+                    lvi.Selected = true;
                     is_selected = true;
                 }
                 changeListColor(lvi.Index);

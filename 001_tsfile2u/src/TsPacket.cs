@@ -216,7 +216,7 @@ namespace tsfile2u
         /// <summary>
         /// 指定したpacketのptsまたはdtsを返す
         /// </summary>
-        /// <param name="pts_dts_flag">1=pts,2=dts</param>
+        /// <param name="pts_dts_flag">1=dts,2=pts (both present: dts at +14, pts at +9)</param>
         internal static long getPtsDtsTime(byte[] buff, int start, int pts_dts_flag)
         {
             if (isError(buff, start))
@@ -233,7 +233,9 @@ namespace tsfile2u
                 return 0;
             }
             int max_size = getAdaptationFieldSize(buff, start);
-            if ((max_size <= 0) || (183 < max_size))
+            // Byte 4 is the adaptation field length only when the packet has one; without it the
+            // payload starts there.
+            if (((getAdaptationFieldControl(buff, start) & 0x2) > 0) && ((max_size <= 0) || (183 < max_size)))
             {
                 return 0;
             }
@@ -265,13 +267,18 @@ namespace tsfile2u
                         if ((pts_dts_flag & 2) > 0)
                         {
                             pts_dts_flag = 2;
-                            start -= 14;
+                            start -= 5;
                         }
                         else
                         {
                             return 0;
                         }
                     }
+                }
+                else if (ptsdts_flags == 0x03 && (pts_dts_flag & 2) > 0)
+                {
+                    // Both present, only flag 2 asked: the PTS at +9.
+                    start += 9;
                 }
                 else if (ptsdts_flags == 0x02)
                 {
@@ -284,6 +291,11 @@ namespace tsfile2u
                     {
                         return 0;
                     }
+                }
+                else
+                {
+                    // No timestamp in this header.
+                    return 0;
                 }
                 long t = getPtsDtsFromBytePosition(buff, start);
                 return t;

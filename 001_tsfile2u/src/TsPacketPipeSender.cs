@@ -59,6 +59,7 @@ namespace tsfile2u
             {
                 if (hPipe != IntPtr.Zero)
                 {
+                    CloseHandle(hPipe);
                     hPipe = IntPtr.Zero;
                 }
             }

@@ -248,7 +248,7 @@ namespace tsfile2u
 					byte[] data = new byte[4 + 4 + 4 + 4 + 1 + 1 + 1 + 1 + 1 + 1 + 1 + 4];
                     TsTcpClientServer.int2byte(transfer_mode, data, 0);
                     TsTcpClientServer.int2byte(port, data, 4);
-                    TsTcpClientServer.int2byte(transfer_packet_count, data, 8);
+                    TsTcpClientServer.int2byte(this.transfer_packet_count, data, 8);
                     TsTcpClientServer.int2byte(wait_second, data, 12);
                     data[16] = (byte)send_fake_pat_timing;
                     data[17] = (byte)(no_send_type_d ? 1 : 0);
@@ -607,7 +607,7 @@ namespace tsfile2u
                 if (++count > 150)
                 {
                     count = 0;
-                    connecter.sendData(TsTcpClientServer.CONNECT_TYPE.PAUSE, buf);
+                    sendData(TsTcpClientServer.CONNECT_TYPE.PAUSE, buf);
                 }
 
                 Application.DoEvents();

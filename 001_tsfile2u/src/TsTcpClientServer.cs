@@ -62,6 +62,10 @@ namespace tsfile2u
         private TcpReadData next_res = null;
         private object objLock4NextRes = new object();
         static Hashtable hshLock = null;
+        /// <summary>
+        /// hshLock is shared by every connection, so it is changed under this one lock.
+        /// </summary>
+        static readonly object objLock4hshLock = new object();
 
         private MemoryStream ansync_data = new MemoryStream();
 
@@ -106,6 +110,7 @@ namespace tsfile2u
                 if (tcp_client != null)
                 {
                     tcp_client.Close();
+                    lock (objLock4hshLock) if (hshLock != null) hshLock.Remove(tcp_client);
                 }
                 tcp_client = null;
             }
@@ -283,7 +288,14 @@ namespace tsfile2u
                         try
                         {
                             byte[] header = new byte[1 + Int32size];
-                            tcp_stream.Read(header, 0, header.Length);
+                            // The header may come in several reads, like the data below.
+                            int header_count = 0;
+                            while (header_count < header.Length)
+                            {
+                                int tmpcount = tcp_stream.Read(header, header_count, header.Length - header_count);
+                                if (tmpcount <= 0) break;
+                                header_count += tmpcount;
+                            }
                             type = (CONNECT_TYPE)(header[0]);
                             data_size = byte2int(header, 1);
                             if (data_size < 0)
@@ -385,6 +397,8 @@ namespace tsfile2u
                     if (read_size < read_get_count)
                     {
                         sync_count += read_size;
+                        // The rest of the sync bytes is read on (0: the connection is closed).
+                        if (read_size > 0) continue;
                         break;
                     }
                     sync_count = 0;
@@ -513,6 +527,7 @@ namespace tsfile2u
         {
             object objTcpLock;
             lock (objLock4connect)
+            lock (objLock4hshLock)
             {
                 if (tcp_client == null)
                 {
@@ -539,6 +554,7 @@ namespace tsfile2u
         {
             object objTcpLock;
             lock (objLock4connect)
+            lock (objLock4hshLock)
             {
                 if (tcp_client == null)
                 {

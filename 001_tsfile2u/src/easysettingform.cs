@@ -353,8 +353,9 @@ namespace tsfile2u
 
             this.settingForm = settingForm;
             this.txtViewProgramUdp.Text = this.settingForm.txtViewProgramUdp.Text;
-            this.txtViewArgsUdp.Text = this.settingForm.txtViewArgsUdp.Text;
+            // The port is set before the arguments, so its change handler does not replace the saved ones.
             this.nudUdpPort.Value = this.settingForm.nudUdpPort.Value;
+            this.txtViewArgsUdp.Text = this.settingForm.txtViewArgsUdp.Text;
             this.nudSendPacketCount.Value = this.settingForm.nudSendPacketCount.Value;
             this.Location = this.settingForm.Location;
             this.Width = this.settingForm.Width;
@@ -422,7 +423,9 @@ namespace tsfile2u
         private void setCommandArgs() {
             // Matched case-insensitively against the known viewers; any other program leaves the
             // arguments as they are.
-            string fileName = Path.GetFileName(this.txtViewProgramUdp.Text).ToLower();
+            // A path with characters a path cannot hold (such as quotes) is no known viewer.
+            string fileName = "";
+            try { fileName = Path.GetFileName(this.txtViewProgramUdp.Text).ToLower(); } catch (ArgumentException) { }
             if (fileName == "tvtest.exe" || fileName == "tvh264.exe") {
                 // For port 1234 this gives "/d BonDriver_UDP.dll /p 1234".
                 this.txtViewArgsUdp.Text = "/d BonDriver_UDP.dll /p " + nudUdpPort.Value;

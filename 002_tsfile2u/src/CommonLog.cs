@@ -14,6 +14,10 @@ namespace tsfile2u
 	class CommonLog
 	{
 		static string filename = "";
+		/// <summary>
+		/// filename itself is replaced by open, so the log is locked on this object.
+		/// </summary>
+		static readonly object objLock = new object();
 
 		static bool message_box_show = true;
 
@@ -22,7 +26,7 @@ namespace tsfile2u
 			message_box_show = use_message_box;
 
 			// 現在位置を保存
-			lock (filename)
+			lock (objLock)
 			{
 				if (file != null && file != "")
 				{
@@ -39,7 +43,7 @@ namespace tsfile2u
 
 		internal static void write_log(string message)
 		{
-			lock (filename)
+			lock (objLock)
 			{
 				// An empty name disables logging.
 				if (filename != "")

@@ -118,7 +118,7 @@ namespace tsfile2u
 		}
 
 		/// <summary>
-		/// 拡張子リストの重複・空要素を除く（TsFileServerは重複で例外、空要素で拡張子無しも一覧してしまう）
+		/// 拡張子リストの重複・空要素を除く（空要素で拡張子無しも一覧してしまう）
 		/// </summary>
 		internal static string normalizeExt(string ext)
 		{

@@ -94,15 +94,18 @@ namespace tsfile2u
             }
             if (pointer_field > 0)
             {
-                // These tail bytes complete the section already in progress; if that fails, the
-                // new section is not started.
-                bool ret_ = this.put_exclude_section_start(data, sec_start, pointer_field);
+                // These tail bytes complete the section already in progress (none at the first
+                // packet or after an error: they are skipped); if that fails, the new section is
+                // not started.
+                bool ret_ = this.header_work == null || this.put_exclude_section_start(data, sec_start, pointer_field);
                 if (!ret_)
                 {
                     return ret_;
                 }
                 sec_start += pointer_field;
             }
+            // A section left incomplete (a lost packet) is dropped, so the new one starts alone.
+            if (this.mem != null) this.mem.SetLength(0);
             this.header_work = new TsSectionHeader(data, sec_start, size);
 
             bool update = false;
@@ -215,7 +218,7 @@ namespace tsfile2u
 
                 // data, header and change_count are replaced only when the payload bytes differ,
                 // so repeats of the same table leave ChangeCount unchanged.
-                if (this.data == null || CommonMethod.memcmp(total_bytes, sec_header_size, this.data, 0, data_size) != 0)
+                if (this.data == null || this.data.Length != data_size || CommonMethod.memcmp(total_bytes, sec_header_size, this.data, 0, data_size) != 0)
                 {
                     this.data = new byte[data_size];
                     Array.Copy(total_bytes, sec_header_size, this.data, 0, (int)data_size);

@@ -81,7 +81,8 @@ namespace tsfile2u
 							}
 							if( iRead>0 )
 							{
-								lock(queBuffer){ queBuffer.Enqueue(rb); }
+								// Data after the tail (a file still being recorded) clears the tail mark.
+								lock(queBuffer){ queBuffer.Enqueue(rb); this.is_file_position_tail = false; }
 							}
 							else
 							{
@@ -132,6 +133,8 @@ namespace tsfile2u
 		/// </summary>
 		internal override bool Start(int wait_second)
 		{
+			// A running read thread is told to end, so the stop does not wait the full 10 s for it.
+			thread_loop = false;
 			stopReadThread();
 			bool ret = startReadThread();
 			if(ret)

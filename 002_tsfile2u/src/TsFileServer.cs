@@ -123,6 +123,8 @@ namespace tsfile2u
           /* *** 最初の読み込み *** */
           now_open_dir = dir;
           now_open_dir4remote = dir;
+          // Files left over from the pages of the folder opened before are not listed here.
+          que_now_finfo = null;
           TsRootDirectory[] root_dirs = root_direcotries.getRootDirectories();
           string open_dir = null;
 
@@ -227,7 +229,7 @@ namespace tsfile2u
                 // Wildcards are dropped and case folded, so "*.TS" becomes ".ts" to match the
                 // lowered FileInfo.Extension.
                 string ext = e.Replace("*", "").ToLower();
-                hshExt.Add(ext, ext);
+                hshExt[ext] = ext;
               }
               // ".ts" is always accepted, whatever the configured extension list holds.
               hshExt[".ts"] = ".ts";

@@ -166,7 +166,7 @@ namespace tsfile2u
 		
 		/// <summary>
 		///	Packet ます内に存在するPES header Optional Fieldの
-		/// ptsを返す（pts_dts_flag=１） or dtsを返す（pts_dts_flag=2）
+		/// dtsを返す（pts_dts_flag=１） or ptsを返す（pts_dts_flag=2）
 		/// 又はPESを発見できなかった(PES headerがなかった）場合は０を返す
 		/// </summary>
 		internal static long getPtsDtsTime(byte[] buff, int start, int pts_dts_flag)
@@ -182,7 +182,8 @@ namespace tsfile2u
 			}
 			else{
 				int adaptationFieldSize = getAdaptationFieldSize(buff, start);				
-				if( adaptationFieldSize <= 0 || 183 < adaptationFieldSize ){
+				// Byte 4 is the adaptation field length only when the packet has one.
+				if( (getAdaptationFieldControl(buff, start)&0x2) > 0 && (adaptationFieldSize <= 0 || 183 < adaptationFieldSize) ){
 					//不正値
 					return 0;
 				}
@@ -209,17 +210,21 @@ namespace tsfile2u
 						start += 14;
 						if( (buff[start+0] >> 4) != 1 ){
 							if( (pts_dts_flag & 2) != 0 ){
-								//PTS_DTS_flags=3だけど実際はPTS=22, DTS=12なので存在するのはDTSだってことにしてごまかす
+								//DTSの印が無いので、+9のPTSを返す
 								pts_dts_flag = 2;
-								start -= 14;
+								start -= 5;
 							}else{
 								return 0;
 							}
 						}
 					}
+					// Both present, only bit 2 asked: the PTS at byte 9.
+					else if( PTS_DTS_flags == 3 && (pts_dts_flag & 2) != 0 ){
+						start += 9;
+					}
 					// PTS only: the PTS begins at byte 9 with the marker 0010 and is returned only
 					// when the caller asked for it with bit 2.
-					if( PTS_DTS_flags == 2 ){
+					else if( PTS_DTS_flags == 2 ){
 						start += 9;
 						if( (buff[start+0] >> 4) != 2 ){
 							return 0;
@@ -227,6 +232,10 @@ namespace tsfile2u
 						if( (pts_dts_flag & 2) == 0 ){
 							return 0;
 						}
+					}
+					else{
+						// No timestamp in this header.
+						return 0;
 					}
 					
 					long pts_dts = getPtsDtsFromBytePosition(buff, start);

@@ -51,7 +51,8 @@ namespace tsfile2u {
 		internal override int push(byte[] data, int offset, int size) {
 			int ret = base.push(data, offset, size);
 			lock(pat) {
-				for(; size > 0; size -= packet_size, offset += packet_size) {
+				// null data only flushes the buffer (base.push), there are no packets to copy.
+				for(; data != null && size > 0; size -= packet_size, offset += packet_size) {
 					switch(pat.push(data, offset)) {
 						case TsPacket.PacketType.PAT:break;
 						case TsPacket.PacketType.PMT:break;

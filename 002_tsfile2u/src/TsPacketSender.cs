@@ -94,9 +94,10 @@ namespace tsfile2u
 					// 今溜まってるものを出来る限り送信しておく
 					send_all();
 
-					// The new buffer starts empty of data, but buffering_size is not reset here;
-					// push clamps it if it exceeds the new length.
+					// The new buffer starts empty, so what could not be sent above is dropped
+					// rather than sent as zeros.
 					buff = new byte[SendDataSize];
+					buffering_size = 0;
 				}
 			}
 		} // alocBuffer
@@ -236,8 +237,7 @@ namespace tsfile2u
 					{
 						allocBuffer();
 					}
-					// Guards the copy below against a stale fill level left after the buffer
-					// shrank.
+					// Guards the copy below against a fill level beyond the buffer.
 					if (buff.Length < buffering_size)
 					{
 						CommonLog.write_debug("バッファサイズ不正  " + buff.Length + " < " + buffering_size);

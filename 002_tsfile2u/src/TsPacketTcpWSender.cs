@@ -30,7 +30,8 @@ namespace tsfile2u
 
 			lock (this.pat)
 			{
-				while (size > 0)
+				// null data only flushes the buffer (base.push), there are no packets to copy.
+				while (data != null && size > 0)
 				{
 					switch (this.pat.push(data, offset))
 					{
@@ -47,6 +48,7 @@ namespace tsfile2u
 
 					}
 					size -= this.packet_size;
+					offset += this.packet_size;
 				}
 			}
 

@@ -136,7 +136,7 @@ namespace tsfile2u {
 	
 						TsPMT pmt = getPmt(pid);
 						//サーチしていたPMTと異なったら新規登録
-						if(pmt == null) {
+						if(pmt == null || pmt.ServiceId != service_id) {
 							pmt = new TsPMT(service_id, pid);
 						}
 						addPmt(pmt);
@@ -193,8 +193,13 @@ namespace tsfile2u {
 					if(service_id == 0 || pmt4service_1seg != null && pmt4service_1seg.ServiceId == pmt.ServiceId) {
 						for(int i = 0; i < TsPMT.MAX_PMT_PACKET_COUNT; i++) {
 							// Only PMT packet slots that hold a sync byte are written out. Slots
-							// cleared to zero are skipped.
-							if(pmt.last_packet[(i * 188)] == 0x47)mem.Write(pmt.last_packet, 0, packet_size);
+							// cleared to zero are skipped. Each is padded with 0xFF up to packet_size.
+							if(pmt.last_packet[(i * 188)] == 0x47) {
+								mem.Write(pmt.last_packet, i * 188, 188);
+								for(int j = 188; j < packet_size; j++) {
+									mem.WriteByte(0xff);
+								}
+							}
 						}
 					}
 				}
@@ -500,11 +505,10 @@ namespace tsfile2u {
 					Array.Copy(data, start, last_packet, 0, 188);
 					Array.Clear(last_packet, 188, last_packet.Length - 188);
 				} else {
-					// A continuation packet overwrites slot 0, and only when a later slot already
-					// holds a packet.
+					// A continuation packet goes into the first free slot after slot 0.
 					for(int i = 1; i < MAX_PMT_PACKET_COUNT; i++) {
-						if(last_packet[(i * 188)] == 0x47) {
-							Array.Copy(data, start, last_packet, 0, 188);
+						if(last_packet[(i * 188)] != 0x47) {
+							Array.Copy(data, start, last_packet, i * 188, 188);
 							break;
 						}
 					}
@@ -533,6 +537,7 @@ namespace tsfile2u {
 
 					//remove stream info
 					parent.removePmt(this);
+					stream_list.Clear();
 					
 					//stream part
 					while((i + 5) <= buff.Length) {

@@ -276,7 +276,8 @@ namespace tsfile2u
             {
                 this.service_id = service_id;
                 this.pcr4service = service_manager.Get( service_id );
-                pcr4service.topPcrTime = this.top_pcrtime;
+                // 0 (no PCR seen yet) would clear the shared top; only positive values reach it.
+                if (this.top_pcrtime > 0) pcr4service.topPcrTime = this.top_pcrtime;
             }
 
             DateTime startTime;

@@ -70,6 +70,10 @@ namespace tsfile2u
         private TcpReadData next_res = null;
         private MemoryStream ansync_data = new MemoryStream();
         private static Hashtable hshLock;
+        /// <summary>
+        /// hshLock is shared by every connection, so it is changed under this one lock.
+        /// </summary>
+        private static readonly object objLock4hshLock = new object();
 
         internal IPEndPoint EndPoint
         {
@@ -120,6 +124,7 @@ namespace tsfile2u
                 if (tcp_client != null)
                 {
                     tcp_client.Close();
+                    lock (objLock4hshLock) if (hshLock != null) hshLock.Remove(tcp_client);
                 }
                 // With tcp_client null, Lock() fails and readResData returns CLOSE_CONNECT.
                 tcp_client = null;
@@ -318,7 +323,17 @@ namespace tsfile2u
                         try
                         {
                             byte[] type_length = new byte[1 + Int32size];
-                            tcp_stream.Read(type_length, 0, 1 + Int32size);
+                            // The type and length may come in several reads, like the data below.
+                            int header_size = 0;
+                            while (header_size < type_length.Length)
+                            {
+                                int read_size = tcp_stream.Read(type_length, header_size, type_length.Length - header_size);
+                                if (read_size <= 0)
+                                {
+                                    break;
+                                }
+                                header_size += read_size;
+                            }
                             response_type = (CONNECT_TYPE)type_length[0];
                             data_size = byte2int(type_length, 1);
                             // A negative length marks a gzip payload of |length| bytes.
@@ -461,12 +476,15 @@ namespace tsfile2u
                 {
                     int remain_byte = SYNC_COUNT - get_sync_list;
                     int read_size = tcp_stream.Read(get_data, get_sync_list, remain_byte);
-                    // A short read, including Read returning 0 on a closed stream, ends the
-                    // search. A partial match is not kept, because get_sync_list is local to this
-                    // call.
+                    // A short read goes on reading the rest of the sync bytes; Read returning 0
+                    // on a closed stream ends the search.
                     if (read_size < remain_byte)
                     {
                         get_sync_list += read_size;
+                        if (read_size > 0)
+                        {
+                            continue;
+                        }
                         break;
                     }
                     get_sync_list = 0;
@@ -616,6 +634,7 @@ namespace tsfile2u
         {
             object _objLock;
             lock (objLock4connect)
+            lock (objLock4hshLock)
             {
                 if (tcp_client == null)
                 {
@@ -644,6 +663,7 @@ namespace tsfile2u
         {
             object _objLock;
             lock (objLock4connect)
+            lock (objLock4hshLock)
             {
                 if (tcp_client == null)
                 {

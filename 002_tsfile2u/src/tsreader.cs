@@ -1607,7 +1607,7 @@ namespace tsfile2u
                     //1Seg指定
                     is_1seg = true;
                 }
-                if (pat.ServiceList.Count == 1 && TsPacket.is1SegPmtPid(pid))
+                if (pat.ServiceList.Count == 1 && TsPacket.is1SegPmtPid(pmt.PmtPid))
                 {
                     is_1seg = true;
                 }

@@ -99,6 +99,28 @@ namespace tsfile2u
 			Assert.DoesNotContain("big.txt", message);
 		}
 
+		/// <summary>The selected row moved down and up stays selected, with the buttons that fit its place.</summary>
+		[Fact]
+		public void TheSelectedRowMovedDownOrUpStaysSelected()
+		{
+			Open().Show();
+			string[] files = new string[3];
+			for (int i = 0; i < 3; i++) files[i] = TsFileMaker.Create(Path.Combine(dir, i + ".ts"), 1, 0, 1);
+			form.playListForm.addPlayList(files);
+			form.playListForm.showForm();
+			ListView list = (ListView)typeof(PlayListForm).GetField("lstPlayList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.playListForm);
+			Func<string, Button> button = name => (Button)typeof(PlayListForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.playListForm);
+			list.Items[1].Selected = true;
+			Call(form.playListForm, "btnDown_Click");
+			Assert.Equal(files[1], list.SelectedItems[0].SubItems[4].Text);
+			Assert.Equal(2, list.SelectedItems[0].Index);
+			Assert.True(button("btnUp").Enabled && !button("btnDown").Enabled);
+			Call(form.playListForm, "btnUp_Click");
+			Call(form.playListForm, "btnUp_Click");
+			Assert.Equal(files[1], list.SelectedItems[0].SubItems[4].Text);
+			Assert.True(!button("btnUp").Enabled && button("btnDown").Enabled);
+		}
+
 		[Fact]
 		public void FilesOnTheCommandLinePlayInOrderWithOneViewerAndJump()
 		{

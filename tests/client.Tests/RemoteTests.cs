@@ -306,13 +306,17 @@ namespace tsfile2u
 			l.closeConnect(false);
 		}
 
-		/// <summary>Stray bytes, then a frame whose first sync byte came in the same read: the frame follows the stray bytes (both copies).</summary>
+		/// <summary>
+		/// Stray bytes, then a frame whose first sync byte came in the same read: the frame follows the stray bytes; a
+		/// frame that comes in pieces, split in its sync bytes and in its header, is read whole (both copies).
+		/// </summary>
 		[Fact]
 		public void Rule_AFrameAfterStrayBytesIsKept()
 		{
 			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 			l.Start();
 			byte[] bytes = { 0x00, 0x01, 0x49, 0x49, 0x49, 8, 0, 0, 0, 4, 0, 0, 0, 42 };
+			byte[][] pieces = { new byte[] { 0x49 }, new byte[] { 0x49, 0x49, 8, 0 }, new byte[] { 0, 0, 4, 0, 0, 0, 43 } };
 			for (int copy = 0; copy < 2; copy++)
 			{
 				using (TcpClient a = new TcpClient("127.0.0.1", ((IPEndPoint)l.LocalEndpoint).Port))
@@ -320,12 +324,22 @@ namespace tsfile2u
 				{
 					a.GetStream().Write(bytes, 0, bytes.Length);
 					System.Threading.Thread.Sleep(200);
+					new System.Threading.Thread(() =>
+					{
+						foreach (byte[] p in pieces)
+						{
+							System.Threading.Thread.Sleep(150);
+							a.GetStream().Write(p, 0, p.Length);
+						}
+					}).Start();
 					if (copy == 0)
 					{
 						TsTcpClientServer c = new TsTcpClientServer(b);
 						Assert.Equal(TsTcpClientServer.CONNECT_TYPE.ANSYNC_DATA, c.readResData().Type);
 						TcpReadData d = c.readResData();
 						Assert.Equal(new object[] { TsTcpClientServer.CONNECT_TYPE.FULL_SEC, 42 }, new object[] { d.Type, d.GetInt(0) });
+						for (DateTime end = DateTime.Now.AddSeconds(2); (d = c.readResData()) == null && DateTime.Now < end; ) { }
+						Assert.Equal(new object[] { TsTcpClientServer.CONNECT_TYPE.FULL_SEC, 43 }, new object[] { d.Type, d.GetInt(0) });
 					}
 					else
 					{
@@ -333,10 +347,31 @@ namespace tsfile2u
 						Assert.Equal(Srv.TsTcpClientServer.CONNECT_TYPE.ANSYNC_DATA, c.readResData().Type);
 						Srv.TcpReadData d = c.readResData();
 						Assert.Equal(new object[] { Srv.TsTcpClientServer.CONNECT_TYPE.FULL_SEC, 42 }, new object[] { d.Type, d.GetInt(0) });
+						for (DateTime end = DateTime.Now.AddSeconds(2); (d = c.readResData()) == null && DateTime.Now < end; ) { }
+						Assert.Equal(new object[] { Srv.TsTcpClientServer.CONNECT_TYPE.FULL_SEC, 43 }, new object[] { d.Type, d.GetInt(0) });
 					}
 				}
 			}
 			l.Stop();
+		}
+
+		/// <summary>PTS and DTS of a PES start packet without an adaptation field (both copies): the DTS (1), the PTS (2), the PTS when the DTS mark is wrong (1 or 2), 0 without timestamps.</summary>
+		[Fact]
+		public void Rule_PesTimestampsAreRead()
+		{
+			Func<int, long, byte[]> stamp = (mark, v) => new byte[] { (byte)(mark << 4 | (v >> 29 & 0xE) | 1), (byte)(v >> 22), (byte)(v >> 14 | 1), (byte)(v >> 7), (byte)(v << 1 | 1) };
+			Func<int, byte[], byte[]> pes = (flags, stamps) =>
+			{
+				byte[] p = Enumerable.Repeat((byte)0xFF, 188).ToArray();
+				new byte[] { 0x47, 0x41, 0x00, 0x10, 0, 0, 1, 0xE0, 0, 0, 0x80, (byte)(flags << 6), (byte)stamps.Length }.Concat(stamps).ToArray().CopyTo(p, 0);
+				return p;
+			};
+			byte[] both = pes(3, stamp(3, 1000).Concat(stamp(1, 900)).ToArray()), badDts = pes(3, stamp(3, 1000).Concat(stamp(0, 900)).ToArray()), none = pes(0, new byte[0]);
+			Func<byte[], int, long>[] copies = { (p, f) => TsPacket.getPtsDtsTime(p, 0, f), (p, f) => Srv.TsPacket.getPtsDtsTime(p, 0, f) };
+			foreach (Func<byte[], int, long> get in copies)
+			{
+				Assert.Equal(new long[] { 900, 1000, 1000, 0 }, new[] { get(both, 1), get(both, 2), get(badDts, 3), get(none, 3) });
+			}
 		}
 	}
 }

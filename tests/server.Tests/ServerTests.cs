@@ -46,6 +46,13 @@ namespace tsfile2u
 			Directory.Delete(dir, true);
 		}
 
+		/// <summary>A section with its CRC appended.</summary>
+		static byte[] Crc(params byte[] section)
+		{
+			uint crc = CommonMethod.crc32(section, 0, section.Length);
+			return section.Concat(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }).ToArray();
+		}
+
 		static byte[] Packet(int pid, int cc, byte[] section)
 		{
 			byte[] p = Enumerable.Repeat((byte)0xFF, 188).ToArray();
@@ -102,6 +109,19 @@ namespace tsfile2u
 
 		/// <summary>TRANSFER_MODE: via the client (2), port 0, 10 packets, no wait, 188-byte packets.</summary>
 		static readonly byte[] TransferMode = Int(2, 0, 10, 0).Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0 }).Concat(Int(0)).ToArray();
+
+		/// <summary>The root list asked for while a folder still has pages left holds the roots alone.</summary>
+		[Fact]
+		public void Listing_TheRootListAfterAPagedFolderHoldsOnlyTheRoots()
+		{
+			Start();
+			TsTcpClientServer c = Connect(port);
+			Assert.EndsWith("NEXT", Req(c, CT.OPEN_DIRECTORY, "Movies::", CT.OPEN_DIRECTORY));
+			string roots = Req(c, CT.OPEN_DIRECTORY, "::", CT.OPEN_DIRECTORY);
+			Assert.Contains("\nMovies::\t", roots);
+			Assert.DoesNotContain(".ts", roots);
+			c.close();
+		}
 
 		[Fact]
 		public void Listing_WithoutPlayingTimesAlsoForFilesListedBefore()
@@ -250,17 +270,60 @@ namespace tsfile2u
 			Assert.Equal(Path.GetFileName(dir), new TsRootDirectory(dir, true, "", null).alias);
 		}
 
-		/// <summary>The section parser accepts a real PAT with its CRC, and a changed PAT right after it.</summary>
+		/// <summary>
+		/// The section parser accepts a real PAT with its CRC, also in the first packet seen when it follows the tail of
+		/// an earlier section (pointer field), and a changed PAT right after it, also one whose payload is only shorter.
+		/// </summary>
 		[Fact]
 		public void Rules_PatSectionWithCrcIsAccepted()
 		{
 			TsSection section = new TsSection(0);
-			section.put(Packet(0, 0, Pat), 0);
+			byte[] first = Packet(0, 0, new byte[] { 0x12, 0x34 }.Concat(Pat).ToArray());
+			first[4] = 2;
+			section.put(first, 0);
 			Assert.Equal(1, section.ChangeCount);
 			Assert.Equal(new byte[] { 0x00, 0x01, 0xE1, 0x00 }, section.getData());
 			section.put(Packet(0, 1, Pat2), 0);
 			Assert.Equal(2, section.ChangeCount);
+			section.put(Packet(0, 2, Crc(0x00, 0xB0, 0x11, 0x00, 0x01, 0xC5, 0x00, 0x00, 0x00, 0x01, 0xE1, 0x00, 0x00, 0x02, 0xE1, 0x10)), 0);
+			section.put(Packet(0, 3, Pat), 0);
+			Assert.Equal(4, section.ChangeCount);
+			Assert.Equal(new byte[] { 0x00, 0x01, 0xE1, 0x00 }, section.getData());
 			Assert.False(section.isError);
+		}
+
+		/// <summary>
+		/// A PMT PID that a new PAT gives to another service lists that service; a PMT in two packets is replayed
+		/// whole; table packets pushed together are all copied for the client (both senders), and a flush copies none.
+		/// </summary>
+		[Fact]
+		public void Rules_ServicesAndTheirTablePackets()
+		{
+			TsProgramTable table = new TsProgramTable();
+			table.push(Packet(0, 0, Pat), 0);
+			table.push(Packet(0, 1, Crc(0x00, 0xB0, 0x0D, 0x00, 0x01, 0xC3, 0x00, 0x00, 0x00, 0x02, 0xE1, 0x00)), 0);
+			Assert.NotNull(table.ServiceList[2]);
+
+			// PMT of service 1: PCR PID 0x101 and 40 streams, 216 bytes.
+			table = new TsProgramTable();
+			table.push(Packet(0, 0, Pat), 0);
+			byte[] pmt = Crc(new byte[] { 0x02, 0xB0, 0xD5, 0x00, 0x01, 0xC1, 0x00, 0x00, 0xE1, 0x01, 0xF0, 0x00 }
+				.Concat(Enumerable.Range(0, 40).SelectMany(i => new byte[] { 0x02, 0xE1, (byte)(2 + i), 0xF0, 0x00 })).ToArray());
+			byte[] part1 = Packet(0x100, 0, pmt.Take(183).ToArray());
+			byte[] part2 = Enumerable.Repeat((byte)0xFF, 188).ToArray();
+			new byte[] { 0x47, 0x01, 0x00, 0x11 }.Concat(pmt.Skip(183)).ToArray().CopyTo(part2, 0);
+			table.push(part1, 0);
+			table.push(part2, 0);
+			byte[] fake = table.createFakePacket(1, 188, false);
+			Assert.Equal(part1.Concat(part2), fake.Skip(188));
+
+			byte[] tables = Packet(0, 0, Pat).Concat(part1).ToArray();
+			foreach (TsPacketSender sender in new TsPacketSender[] { new TsPacketUdpWSender(), new TsPacketTcpWSender() })
+			{
+				sender.push(tables, 0, tables.Length);
+				Assert.Equal(tables, ((MemoryStream)sender.GetType().GetField("mem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(sender)).ToArray());
+				sender.push(null, 0, 188);
+			}
 		}
 
 		/// <summary>A PMT that changes is filed again in one step: a reader holding the table's lock always finds its service.</summary>
@@ -287,6 +350,21 @@ namespace tsfile2u
 			reader.Join();
 			Assert.Single(table.ServiceList);
 			Assert.False(missing);
+		}
+
+		/// <summary>A reader started again while it plays starts at once: its read thread is told to end, not waited out (10 s).</summary>
+		[Fact]
+		public void Rules_AReaderStartedAgainWhileItPlaysStartsAtOnce()
+		{
+			TsFileReader reader = new TsFileReader();
+			Assert.True(reader.setFilename(Path.Combine(dir, "a", "one.ts")));
+			reader.TsSender = new TsPacketUdpSender();
+			reader.isPause = true;
+			Assert.True(reader.Start(0));
+			DateTime again = DateTime.Now;
+			Assert.True(reader.Start(0));
+			Assert.InRange((DateTime.Now - again).TotalSeconds, 0, 5);
+			reader.Stop();
 		}
 
 		[Theory]

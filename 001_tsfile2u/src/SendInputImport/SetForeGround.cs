@@ -19,6 +19,10 @@ namespace SendInputImport
         static extern int GetWindowThreadProcessId(IntPtr hWnd, out uint ProcessId);
         [DllImport("user32.dll", SetLastError = true)]
         private static extern bool SystemParametersInfo(uint uiAction, uint uiParam, IntPtr pvParam, uint fWinIni);
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool SystemParametersInfo(uint uiAction, uint uiParam, ref IntPtr pvParam, uint fWinIni);
+        [DllImport("kernel32.dll")]
+        static extern int GetCurrentThreadId();
         [DllImport("user32.dll")]
         public static extern bool AttachThreadInput(int idAttach, int idAttachTo, bool fAttach);
         [DllImport("user32.dll")]
@@ -56,7 +60,7 @@ namespace SendInputImport
             hOld = GetForegroundWindow();
             try
             {
-                SystemParametersInfo(SPI_GETFOREGROUNDLOCKTIMEOUT,0, sp_time, 0);
+                SystemParametersInfo(SPI_GETFOREGROUNDLOCKTIMEOUT,0, ref sp_time, 0);
                 // Setting the foreground lock timeout to zero keeps SetForegroundWindow from being
                 // refused while the lock is in force; deattachNotResetForeground sets it back.
                 SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, IntPtr.Zero, 0);
@@ -72,6 +76,7 @@ namespace SendInputImport
                         if (stid != dtid)
                         {
                             tsfile2u.CommonLog.write_debug("他アプリ使用中なので連携キーキャンセル");
+                            SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, sp_time, 0);
                             return false;
                         }
                     }
@@ -87,9 +92,9 @@ namespace SendInputImport
                 getProcessId();
                 if (stid != dtid)
                 {
-                    if (stid != Process.GetCurrentProcess().Id)
+                    if (stid != GetCurrentThreadId())
                     {
-                        AttachThreadInput(Process.GetCurrentProcess().Id, dtid, true);
+                        AttachThreadInput(GetCurrentThreadId(), dtid, true);
                     }
                     // stid stays 0 when there was no foreground window, and then no thread is
                     // attached.
@@ -156,19 +161,20 @@ namespace SendInputImport
 
         internal void deattachNotResetForeground()
         {
-            // Without both thread ids nothing was attached, and the lock timeout is not restored
-            // either.
+            // Without both thread ids nothing was attached; the lock timeout that attach set to
+            // zero is still restored.
             if (hNew == IntPtr.Zero || stid == 0 || dtid == 0)
             {
                 tsfile2u.CommonLog.write_debug("デタッチキャンセル");
+                if (hNew != IntPtr.Zero) SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, sp_time, 0);
                 return;
             }
             if (stid != dtid)
             {
                 AttachThreadInput(stid, dtid, false);
-                if (stid != Process.GetCurrentProcess().Id)
+                if (stid != GetCurrentThreadId())
                 {
-                    AttachThreadInput(Process.GetCurrentProcess().Id, dtid, false);
+                    AttachThreadInput(GetCurrentThreadId(), dtid, false);
                 }
             }
             SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT,0, sp_time, 0); 
@@ -195,7 +201,7 @@ namespace SendInputImport
                         }
                         if (hOld == GetForegroundWindow())
                         {
-                            break;
+                            return true;
                         }
                         Application.DoEvents();
                         Thread.Sleep(1);

@@ -16,9 +16,13 @@ namespace WakeUpWindow {
 			foreach(Process p in procs) {
 				if(p.Id != currentProcess.Id) {
 					/* プロセス名が同じでパスが同じものを対象にする */
-					if(p.MainModule.FileName == currentProcess.MainModule.FileName) {
-						wakeupProcess = p;
-						break;
+					// A process whose modules cannot be read (another user, elevated) is not ours.
+					try {
+						if(p.MainModule.FileName == currentProcess.MainModule.FileName) {
+							wakeupProcess = p;
+							break;
+						}
+					} catch(System.ComponentModel.Win32Exception) {
 					}
 				}
 			}
