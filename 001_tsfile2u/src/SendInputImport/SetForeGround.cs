@@ -161,8 +161,8 @@ namespace SendInputImport
 
         internal void deattachNotResetForeground()
         {
-            // Without both thread ids nothing was attached; the lock timeout that attach set to
-            // zero is still restored.
+            // Without both thread ids nothing is detached here; the lock timeout that attach set
+            // to zero is still restored.
             if (hNew == IntPtr.Zero || stid == 0 || dtid == 0)
             {
                 tsfile2u.CommonLog.write_debug("デタッチキャンセル");
