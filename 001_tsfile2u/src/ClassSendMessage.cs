@@ -56,8 +56,8 @@ namespace tsfile2u
 
         public static int SendMessageString(IntPtr hWnd, String message)
         {
-            var ascii = System.Text.Encoding.Default;  // 既定の文字コード
-            byte[] messageBytes = ascii.GetBytes(message); // string型のメッセージをバイト配列に変換
+            var encoding = System.Text.Encoding.Default;  // 既定の文字コード
+            byte[] messageBytes = encoding.GetBytes(message); // string型のメッセージをバイト配列に変換
             int byteLength = messageBytes.Length;  // 変換したメッセージの長さを取得
 
             int returnValue;

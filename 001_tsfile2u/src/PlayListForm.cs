@@ -395,10 +395,10 @@ namespace tsfile2u {
                 }
 
 
-                int resume_pts = settingForm.searchResumeSecond(path);
+                int resume_sec = settingForm.searchResumeSecond(path);
                 // A stored resume position above zero paints the row red, even while it is
                 // selected.
-                if (resume_pts > 0) {
+                if (resume_sec > 0) {
                     fore = Color.Red;
                 }
                 lvi.ForeColor = fore;

@@ -91,10 +91,10 @@ namespace tsfile2u
             {
                 return 0;
             }
-            int max_size = getAdaptationFieldSize(buff, start);
+            int adaptationFieldSize = getAdaptationFieldSize(buff, start);
             // The adaptation field length must be 1..183; zero means no flags byte, and anything
             // larger cannot fit in a 188-byte packet.
-            if ((max_size <= 0) || (183 < max_size))
+            if ((adaptationFieldSize <= 0) || (183 < adaptationFieldSize))
             {
                 return 0;
             }
@@ -232,10 +232,10 @@ namespace tsfile2u
             {
                 return 0;
             }
-            int max_size = getAdaptationFieldSize(buff, start);
+            int adaptationFieldSize = getAdaptationFieldSize(buff, start);
             // Byte 4 is the adaptation field length only when the packet has one; without it the
             // payload starts there.
-            if (((getAdaptationFieldControl(buff, start) & 0x2) > 0) && ((max_size <= 0) || (183 < max_size)))
+            if (((getAdaptationFieldControl(buff, start) & 0x2) > 0) && ((adaptationFieldSize <= 0) || (183 < adaptationFieldSize)))
             {
                 return 0;
             }
@@ -245,7 +245,7 @@ namespace tsfile2u
             if ((getAdaptationFieldControl(buff, start) & 0x2) > 0)
             {
                 start++;
-                start += max_size;
+                start += adaptationFieldSize;
             }
             start += 4;
             if ((buff[start + 0] == 0)
@@ -375,9 +375,9 @@ namespace tsfile2u
                 return 0;
             }
 
-            int max_size = getAdaptationFieldSize(buff, start);
+            int adaptationFieldSize = getAdaptationFieldSize(buff, start);
             // Unlike getPtsDtsTime, a zero-length adaptation field is accepted here.
-            if ((max_size < 0) || (183 < max_size))
+            if ((adaptationFieldSize < 0) || (183 < adaptationFieldSize))
             {
                 return 0;
             }
@@ -385,7 +385,7 @@ namespace tsfile2u
             if ((getAdaptationFieldControl(buff, start) & 0x2) > 0)
             {
                 start++;
-                start += max_size;
+                start += adaptationFieldSize;
             }
 
             start += 4;
@@ -556,7 +556,7 @@ namespace tsfile2u
         internal static int analyzePacketSize(byte[] buff, int start)
         {
             // One count per candidate size from 188 to 320 inclusive.
-            int[] asyncCounts = new int[320 - 188 + 1];
+            int[] syncCounts = new int[320 - 188 + 1];
             int bestPacketSize = -1;
             int look_tsplus_count = 0;
             // The scan stops at absolute index 320 whatever start is, and only the first three
@@ -591,13 +591,13 @@ namespace tsfile2u
                         }
                         if (sync > 0)
                         {
-                            asyncCounts[j - 188] = sync;
+                            syncCounts[j - 188] = sync;
                             // Sizes are tried from largest down and only a strictly higher score
                             // replaces the best, so a tie keeps the larger size.
-                            if (bestPacketSize < 0 || asyncCounts[bestPacketSize - 188] < sync)
+                            if (bestPacketSize < 0 || syncCounts[bestPacketSize - 188] < sync)
                             {
                                 bestPacketSize = j;
-                                asyncCounts[bestPacketSize - 188] = sync;
+                                syncCounts[bestPacketSize - 188] = sync;
                             }
                         }
                     }
@@ -662,7 +662,7 @@ namespace tsfile2u
             }
             byte table_id = buff[sect];
 
-            bool is_tdt = false;
+            bool is_tot = false;
             byte pointer = 0;
             // A zero first byte is read as pointer_field = 0 and skipped. Any other value is taken
             // as table_id directly.
@@ -678,7 +678,7 @@ namespace tsfile2u
             else if (table_id == 0x73)
             {
                 //TOT
-                is_tdt = true;
+                is_tot = true;
             }
             else
             {
@@ -691,7 +691,7 @@ namespace tsfile2u
                 return false;
             }
             int crc_start = 0;
-            if (is_tdt)
+            if (is_tot)
             {
                 if (time_pos + 7 > packet_end)
                 {
@@ -713,7 +713,7 @@ namespace tsfile2u
             buff[time_pos + 3] = int2BCD(date.Minute);
             buff[time_pos + 4] = int2BCD(date.Second);
 
-            if (is_tdt)
+            if (is_tot)
             {
                 // The CRC is recomputed over the bytes from table_id up to the CRC, after the time
                 // is written, so the section stays valid.

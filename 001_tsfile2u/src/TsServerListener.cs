@@ -491,17 +491,17 @@ namespace tsfile2u
                                 && (seek_sec2 < 0 && (isFileEnd || (thread_run_flag && !is_closing))))
                             {
                                 TsPacket.PacketType pattype = TsPacket.PacketType.ETC;
-                                int cnt = 0;
-                                int pcrtime = 0;
+                                int next_pos = 0;
+                                int size = 0;
                                 lock (objPcrTimeLock)
                                 {
                                     // analyzeNowPcr moves pos to the packet start and gives the
-                                    // next position in cnt. The PCR lock keeps this in step with
+                                    // next position in next_pos. The PCR lock keeps this in step with
                                     // the seek handling in pause2seek_server.
-                                    pcrtime = analyzeNowPcr(buf, 0, ref pos, out cnt, buf.Length, PlaySpeed);
+                                    size = analyzeNowPcr(buf, 0, ref pos, out next_pos, buf.Length, PlaySpeed);
 
                                     //PAT格納
-                                    if (pcrtime > 0)
+                                    if (size > 0)
                                     {
                                         pattype = getPat().push(buf, pos);
                                     }
@@ -509,9 +509,9 @@ namespace tsfile2u
 
                                 // In direct mode (0, 1) the server sends to the viewer itself; the PAT/PMT/PCR
                                 // copies it also sends here only give the time and the services.
-                                int send_time = (transfer_mode == 0 || transfer_mode == 1) ? 0 : pushPacket2Sender(buf, pos, pcrtime, pattype);
-                                if (send_time < 0) debugWrite("send error");
-                                else if (send_time > 0)
+                                int pushed_size = (transfer_mode == 0 || transfer_mode == 1) ? 0 : pushPacket2Sender(buf, pos, size, pattype);
+                                if (pushed_size < 0) debugWrite("send error");
+                                else if (pushed_size > 0)
                                 {
                                     syncSendTiming(false);
 
@@ -528,7 +528,7 @@ namespace tsfile2u
                                 }
 
                                 // The next packet begins at the position analyzeNowPcr reported.
-                                pos = cnt;
+                                pos = next_pos;
                             }
 
                             debugWrite("[read end] 残り" + (buf.Length - pos) + "byte");
@@ -613,26 +613,26 @@ namespace tsfile2u
                 Application.DoEvents();
             }
 
-            int sleft_sec = seek_sec2;
-            if (flag || sleft_sec >= 0)
+            int seek_sec = seek_sec2;
+            if (flag || seek_sec >= 0)
             {
                 // The loop waits until seek_sec2 holds the same value across 200 ms and pause is
                 // off. Repeated seek requests are merged into one final position this way.
                 do
                 {
-                    sleft_sec = seek_sec2;
+                    seek_sec = seek_sec2;
                     Thread.Sleep(200);
                     Application.DoEvents();
                 }
-                while (sleft_sec != seek_sec2 || isPause);
+                while (seek_sec != seek_sec2 || isPause);
 
                 bool retval = false;
-                if (sleft_sec >= 0)
+                if (seek_sec >= 0)
                 {
-                    nowMilliSec = sleft_sec * 1000;
+                    nowMilliSec = seek_sec * 1000;
 
                     byte[] data = new byte[4];
-                    TsTcpClientServer.int2byte(sleft_sec, data, 0);
+                    TsTcpClientServer.int2byte(seek_sec, data, 0);
 
                     // Response(PAUSE) clears seek_sec2 and this flag when the server acknowledges
                     // the seek.
@@ -645,7 +645,7 @@ namespace tsfile2u
                         // Buffers are cleared and the position is set under the PCR lock, after
                         // the seek request returns, so data queued before the seek is not sent at
                         // the new time.
-                        nowMilliSec = sleft_sec * 1000;
+                        nowMilliSec = seek_sec * 1000;
                         sender.clear();
                         clearBuffer();
                         isFileEnd = false;

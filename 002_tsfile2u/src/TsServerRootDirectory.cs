@@ -161,8 +161,8 @@ namespace tsfile2u
 			for( int i=0; i<aryFolder.Count; i++ )
 			{
 				TsRootDirectory root_dir = (TsRootDirectory)aryFolder[i];
-				string s_Album = root_dir.alias.ToLower();
-				if (s_MatchWord == s_Album)
+				string s_Alias = root_dir.alias.ToLower();
+				if (s_MatchWord == s_Alias)
 				{
 					return root_dir;
 				}
@@ -241,12 +241,12 @@ namespace tsfile2u
 					return alias_name;
 				}
 
-				string s_Album = Path.GetFileName(fullpath);
-				if (s_Album == "")
+				string s_Alias = Path.GetFileName(fullpath);
+				if (s_Alias == "")
 				{
-					s_Album = fullpath;
+					s_Alias = fullpath;
 				}
-				return s_Album;
+				return s_Alias;
 			}
 			set
 			{

@@ -467,27 +467,27 @@ namespace tsfile2u
             byte[] ansync_byte = null;
             res = null;
             byte[] get_data = new byte[SYNC_COUNT + 2];
-            int get_sync_list = 0;
+            int sync_count = 0;
             bool sync_ok = false;
 
             try
             {
                 while (!sync_ok)
                 {
-                    int remain_byte = SYNC_COUNT - get_sync_list;
-                    int read_size = tcp_stream.Read(get_data, get_sync_list, remain_byte);
+                    int remain_byte = SYNC_COUNT - sync_count;
+                    int read_size = tcp_stream.Read(get_data, sync_count, remain_byte);
                     // A short read goes on reading the rest of the sync bytes; Read returning 0
                     // on a closed stream ends the search.
                     if (read_size < remain_byte)
                     {
-                        get_sync_list += read_size;
+                        sync_count += read_size;
                         if (read_size > 0)
                         {
                             continue;
                         }
                         break;
                     }
-                    get_sync_list = 0;
+                    sync_count = 0;
                     // Scans the read bytes from the end backwards. Bytes ahead of the first
                     // non-sync byte from the end go to ansync_data instead of being dropped. The
                     // rest moves to the front, so the next Read only fills what is still missing.
@@ -495,17 +495,17 @@ namespace tsfile2u
                     {
                         if (get_data[i] == SYNC_BYTE)
                         {
-                            get_sync_list++;
+                            sync_count++;
                         }
                         else
                         {
-                            remain_byte = SYNC_COUNT - get_sync_list;
+                            remain_byte = SYNC_COUNT - sync_count;
                             ansync_data.Write(get_data, 0, remain_byte);
-                            Array.Copy(get_data, remain_byte, get_data, 0, get_sync_list);
+                            Array.Copy(get_data, remain_byte, get_data, 0, sync_count);
                             break;
                         }
                     }
-                    if (get_sync_list == SYNC_COUNT)
+                    if (sync_count == SYNC_COUNT)
                     {
                         sync_ok = true;
                         break;
@@ -527,7 +527,7 @@ namespace tsfile2u
                 ansync_data = new MemoryStream();
                 res = new TcpReadData(CONNECT_TYPE.NONE, CONNECT_TYPE.ANSYNC_DATA, ansync_byte);
             }
-            return get_sync_list == SYNC_COUNT;
+            return sync_count == SYNC_COUNT;
         }
 
         private void debug_write_error_byte(byte[] data)

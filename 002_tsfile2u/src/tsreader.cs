@@ -573,7 +573,7 @@ namespace tsfile2u
                             last_read = 0;
                         }
 
-                        int andme_counter = 0;
+                        int packet_counter = 0;
 
                         // At least one full read packet must remain. The loop also ends as soon as
                         // a seek is requested or the thread is stopped.
@@ -610,7 +610,7 @@ namespace tsfile2u
                             if (0 < size)
                             {
                                 TsPacket.PacketType packetType = TsPacket.PacketType.ETC;
-                                andme_counter++;
+                                packet_counter++;
 
                                 lock (objPcrTimeLock)
                                 {
@@ -766,18 +766,18 @@ namespace tsfile2u
         void sendFakePatPacket(int timing)
         {
             // send_fake_PAT is a bit mask. Bit 1 means a fake PAT at start, after a seek, and on a
-            // service change. Bit 2 means one before each PCR packet, with the header id
-            // rewritten.
+            // service change. Bit 2 means one before each PCR packet, the PAT alone without the
+            // PMT packets.
             if ((send_fake_PAT & timing) == timing)
             {
-                bool rewrite_header_id = false;
+                bool only_pat = false;
                 int copy_service_id = send_service_id;
                 if (timing == 2)
                 {
-                    rewrite_header_id = true;
+                    only_pat = true;
                 }
 
-                var fake = pat.createFakePacket(copy_service_id, SendPacketSize, rewrite_header_id);
+                var fake = pat.createFakePacket(copy_service_id, SendPacketSize, only_pat);
                 sender.push(fake, 0, fake.Length);
             }
         }
@@ -1287,16 +1287,16 @@ namespace tsfile2u
                                 // at second 0.
                                 offsetSec = 0;
                             }
-                            int preSec = sec + 1;
+                            int nextSec = sec + 1;
                             long next_pos = 0;
                             if (sec < seekIndex4Sec.Length - 1)
                             {
-                                preSec = sec + 1;
-                                for (; preSec < seekIndex4Sec.Length; preSec++)
+                                nextSec = sec + 1;
+                                for (; nextSec < seekIndex4Sec.Length; nextSec++)
                                 {
-                                    if (seekIndex4Sec[preSec] > 0)
+                                    if (seekIndex4Sec[nextSec] > 0)
                                     {
-                                        next_pos = seekIndex4Sec[preSec];
+                                        next_pos = seekIndex4Sec[nextSec];
                                         break;
                                     }
                                 }
@@ -1306,7 +1306,7 @@ namespace tsfile2u
                             if (next_pos == 0)
                             {
                                 next_pos = getFileLength();
-                                preSec = getFullSec();
+                                nextSec = getFullSec();
                             }
 
                             // Linear interpolation between the nearest known second on each side.
@@ -1314,8 +1314,8 @@ namespace tsfile2u
                             // asked for second 15, gives (3000000-1000000)*(15-10)/(20-10)+1000000
                             // = 2000000. With no later entry, the file length and total seconds
                             // serve as the upper bound.
-                            offset = (next_pos - pre_pos) * (sec - offsetSec) / (preSec - offsetSec) + pre_pos;
-                            debugWrite(CommonMethod.sec2time(sec) + "  " + offset + " = (" + next_pos + " - " + pre_pos + ") * (" + sec + " - " + offsetSec + ") / (" + preSec + " - " + offsetSec + ") + " + pre_pos);
+                            offset = (next_pos - pre_pos) * (sec - offsetSec) / (nextSec - offsetSec) + pre_pos;
+                            debugWrite(CommonMethod.sec2time(sec) + "  " + offset + " = (" + next_pos + " - " + pre_pos + ") * (" + sec + " - " + offsetSec + ") / (" + nextSec + " - " + offsetSec + ") + " + pre_pos);
                         }
                         else
                         {
@@ -1352,11 +1352,11 @@ namespace tsfile2u
             //まずは現在ファイルから今の秒数をPCRで割り出す
             for (int i = 0; i < 10; i++)
             {
-                long debugOffset;
+                long readOffset;
                 byte[] buff;
                 {
-                    debugOffset = offset + pcrCheckSize * i;
-                    buff = readArea(debugOffset, pcrCheckSize);
+                    readOffset = offset + pcrCheckSize * i;
+                    buff = readArea(readOffset, pcrCheckSize);
                 }
                 if (buff.Length == 0)
                 {
@@ -1382,7 +1382,7 @@ namespace tsfile2u
                             {
                                 pcrtime[pid].last_pcrtime = pcr;
                                 now_sec = (int)(pcrtime[pid].getNowFileMsec() / 1000);
-                                entrySeekSecond(debugOffset + p, now_sec, true);
+                                entrySeekSecond(readOffset + p, now_sec, true);
                                 // Returns as soon as a PCR reaches the target second. Otherwise it
                                 // returns the last second seen in up to 10 MiB after the offset,
                                 // or -1 when nothing was decoded.
