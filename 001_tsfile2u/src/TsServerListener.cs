@@ -13,7 +13,7 @@ namespace tsfile2u
     {
         TsTcpClientServer connecter;
         string server_ip = "";
-        int server_port = 2029;
+        int server_port = TsTcpClientServer.DEFAULT_ACCESS_PORT;
         string access_key = "";
 
         object objLock4connect_setting = new object();

@@ -40,7 +40,7 @@ namespace tsfile2u
 					case 0x4F:	dtName = "タイムシフトイベント記述子";	break;
 					case 0x50:	dtName = "コンポーネント記述子";	break;
 					case 0x51:	dtName = "モザイク記述子";	break;
-					case 0x52:	dtName = "ストリーム識別記述子";	break;
+					case Descriptor.DescriptorType.stream_identification_descriptor:	dtName = "ストリーム識別記述子";	break;
 					case 0x53:	dtName = "CA識別記述子";	break;
 					case 0x54:	dtName = "コンテント記述子";	break;
 					case 0x55:	dtName = "バレンタルレート記述子";	break;

@@ -1773,7 +1773,7 @@ namespace tsfile2u
         virtual protected bool analyzeTot(byte[] buff, int start, int now_sec)
         {
             //ファイル先頭から何秒か
-            if (TsPacket.getPid(buff, start) != 0x14)
+            if (TsPacket.getPid(buff, start) != (int)TsPacket.PID.TOT)
             {
                 // Only PID 0x14 is checked for a TOT. Any packet on that PID is sent as it is,
                 // without PCR handling, even if its time could not be decoded.
