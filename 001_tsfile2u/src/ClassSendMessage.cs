@@ -68,7 +68,7 @@ namespace tsfile2u
                 COPYDATASTRUCT64 copyData = new COPYDATASTRUCT64();
 
                 // 文字列送信
-                copyData.dwData = (Int64)0;
+                copyData.dwData = 0;
                 copyData.lpData = message;
                 copyData.cbData = byteLength + 1;
                 // 送信 

@@ -38,8 +38,7 @@ namespace tsfile2u {
         public static string GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, string lpFileName) {
             StringBuilder temp = new StringBuilder(1024);
             GetPrivateProfileString(lpAppName, lpKeyName, lpDefault, temp, (uint)temp.Capacity, lpFileName);
-            string returnvalue = temp.ToString();
-            return returnvalue;
+            return temp.ToString();
         }
         public static string[] GetPrivateProfileStringList(string lpAppName, string lpKeyName, string lpDefault, string lpFileName) {
             byte[] buffer = new byte[1024 * 4];
@@ -63,7 +62,6 @@ namespace tsfile2u {
                 line = iniKey + "=" + value.ToString() + "\r\n";
             }
             if (memo != null && memo != "") memo += "\r\n";
-            Encoding enc = Encoding.Default;
             File.AppendAllText(iniPath, line + memo, Encoding.Default);
         }
 

@@ -138,8 +138,7 @@ namespace tsfile2u
                 evkeys4exe = new SendKeysEventList4Exe(exe_name);
                 hshEvent4Exe[exe_name] = evkeys4exe;
             }
-            SendKeysList4Event evKeys4Ev = evkeys4exe.addEvent(ev);
-            evKeys4Ev.addKeyData(key_data);
+            evkeys4exe.addEvent(ev).addKeyData(key_data);
         }
 
         /// <summary>
@@ -155,8 +154,7 @@ namespace tsfile2u
             foreach (DataRow r in dtEventKeys.Rows)
             {
                 SEND_KEY_EVENT ev = (SEND_KEY_EVENT)r["event_id"];
-                SendKeysList4Event evKeys4Ev = evkeys4exe.addEvent(ev);
-                evKeys4Ev.addKeyData((SendKeysData)r["key_data"]);
+                evkeys4exe.addEvent(ev).addKeyData((SendKeysData)r["key_data"]);
             }
         }
         internal void clear()

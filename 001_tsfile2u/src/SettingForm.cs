@@ -490,10 +490,9 @@ namespace tsfile2u
 
         private void txtExtension_TextChanged(object sender, EventArgs e)
         {
-            string str = this.txtExtension.Text;
             // Only text beginning with "." can be added, so a bare "ts" or "x.ts" disables the add
             // button.
-            if (str.IndexOf(".") != 0)
+            if (this.txtExtension.Text.IndexOf(".") != 0)
             {
                 // 'はじまりではない
                 this.btnAddExtension.Enabled = false;
@@ -604,8 +603,7 @@ namespace tsfile2u
             if (this.lstExtension.SelectedItems.Count>0)
             {
                 ListViewItem item = this.lstExtension.SelectedItems[0];
-                string str = item.SubItems[0].Text.ToString();
-                return str;
+                return item.SubItems[0].Text.ToString();
             }
 
             return "";
@@ -700,8 +698,7 @@ namespace tsfile2u
                         break;
                 }
             }
-            ServerFileForm.ListViewItemComparer lvwItemComparer = new ServerFileForm.ListViewItemComparer(e.Column);
-            lstServiceName.ListViewItemSorter = lvwItemComparer;
+            lstServiceName.ListViewItemSorter = new ServerFileForm.ListViewItemComparer(e.Column);
 
             //ListViewItemSorterプロパティにComparerを指定s
             lstServiceName.Sort();
@@ -868,14 +865,12 @@ namespace tsfile2u
                             strArry[i] = " " + strArry[i];
                         }
                     }
-                    ListViewItem item = new ListViewItem(strArry);
-                    this.lstServiceName.Items.Add(item);
+                    this.lstServiceName.Items.Add(new ListViewItem(strArry));
                 }
             }
 
             //ListViewItemSorterを作成
-            ServerFileForm.ListViewItemComparer lvwItemComparer = new ServerFileForm.ListViewItemComparer(0);
-            lstServiceName.ListViewItemSorter = lvwItemComparer;
+            lstServiceName.ListViewItemSorter = new ServerFileForm.ListViewItemComparer(0);
             lstServiceName.Sorting = SortOrder.Ascending;
             lstServiceName.Sort();
             lstServiceName.EndUpdate();

@@ -127,7 +127,7 @@ namespace tsfile2u
             pcr <<= 1;
             pcr += (uint)((buff[start + 10] & 0x080) >> 7);
             pcr <<= 9;
-            pcr += (((int)buff[start + 10] & 0x01) << 8);
+            pcr += ((buff[start + 10] & 0x01) << 8);
             pcr += buff[start + 11];
             return pcr;
         }
@@ -195,8 +195,7 @@ namespace tsfile2u
             // Shifting right by 9 drops the extension and leaves base ticks. Masking to 33 bits
             // makes a wrapped difference positive again. Dividing by 90 gives ms. Example: a
             // 90-tick difference gives 1 ms.
-            long msec = ((((pcr_to - pcr_from) >> 9) & 0x1ffffffff) / 90);            
-            return msec;
+            return ((((pcr_to - pcr_from) >> 9) & 0x1ffffffff) / 90);
         }
 
         /// <summary>
@@ -297,8 +296,7 @@ namespace tsfile2u
                     // No timestamp in this header.
                     return 0;
                 }
-                long t = getPtsDtsFromBytePosition(buff, start);
-                return t;
+                return getPtsDtsFromBytePosition(buff, start);
             }
 
             return (0);
@@ -338,7 +336,7 @@ namespace tsfile2u
             buff[pts_start + 0] = (byte)((buff[pts_start + 0] & 0xF0) | (byte)((new_pts >> 29)&0x0E) | 1);
             buff[pts_start + 1] = (byte)((new_pts >> 22) & 0xFF);
             buff[pts_start + 2] = (byte)((byte)((new_pts >> 14) & 0xFE) | 1);
-            buff[pts_start + 3] = (byte)((byte)((new_pts >> 7) & 0xFF));
+            buff[pts_start + 3] = (byte)((new_pts >> 7) & 0xFF);
             buff[pts_start + 4] = (byte)((byte)((new_pts << 1) & 0xFE) | 1);
 
             // Returns the value from before the rewrite, so callers see the stream's original
@@ -427,9 +425,7 @@ namespace tsfile2u
 
         internal static int getPid(byte[] buff, int start)
         {
-            int pid = ((buff[start + 1] & 0x1F) << 8) | buff[start + 2];
-
-            return pid;
+            return ((buff[start + 1] & 0x1F) << 8) | buff[start + 2];
         }
 
         internal static int getAdaptationFieldControl(byte[] buff, int start)
@@ -742,8 +738,8 @@ namespace tsfile2u
             {
                 k = 0;
                 // This is the usual MJD to Y/M/D conversion with 1900 as base year.
-                tmp1 = (int)(((double)mjd2 - 15078.2) / 365.25);
-                tmp2 = (int)(((double)mjd2 - 14956.1 - (int)(tmp1 * 365.25)) / 30.6001);
+                tmp1 = (int)((mjd2 - 15078.2) / 365.25);
+                tmp2 = (int)((mjd2 - 14956.1 - (int)(tmp1 * 365.25)) / 30.6001);
                 day = (int)mjd2 - 14956 - (int)(tmp1 * 365.25) - (int)(tmp2 * 30.6001);
 
                 if ((tmp2 == 14) || (tmp2 == 15))
@@ -758,8 +754,7 @@ namespace tsfile2u
                 mjd2 += 65536;//↑の計算は95年の引数で100年に戻すため
             }
             while (year < now - 100);
-            DateTime dt = new DateTime(year, month, day);
-            return dt;
+            return new DateTime(year, month, day);
         }
 
 
@@ -775,9 +770,7 @@ namespace tsfile2u
             // January and February count as months 13 and 14 of the previous year.
             int year = (date.Month <= 2) ? date.Year - 1 : date.Year;
             int month = (date.Month <= 2) ? date.Month + 12 : date.Month;
-            UInt32 mjd = (UInt32)((int)(365.25 * year) + year / 400 - year / 100 + (int)(30.59 * (month - 2)) + date.Day - 678912);
-
-            return mjd;
+            return (UInt32)((int)(365.25 * year) + year / 400 - year / 100 + (int)(30.59 * (month - 2)) + date.Day - 678912);
         }
 
         static private byte int2BCD(int i)

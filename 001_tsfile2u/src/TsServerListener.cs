@@ -86,7 +86,6 @@ namespace tsfile2u
                 // continues with the string as given.
                 if (ipAdd.Length <= 0)
                     return false;
-                IPAddress ipAdd1 = ipAdd[0];
             }
             catch (Exception ex)
             {
@@ -119,8 +118,7 @@ namespace tsfile2u
                     //入力されたサーバー接続
                     try
                     {
-                        TcpClient l = new TcpClient(server_ip, server_port);
-                        connecter = new TsTcpClientServer(l);
+                        connecter = new TsTcpClientServer(new TcpClient(server_ip, server_port));
                     }
                     catch (Exception ex)
                     {
@@ -317,8 +315,7 @@ namespace tsfile2u
                     full_sec = res.GetInt(8);
                     base.setFilename(filename, res.GetLong(0));
 
-                    int read_packet_size = res.GetInt(12);
-                    ReadPacketSize = read_packet_size;
+                    ReadPacketSize = res.GetInt(12);
                 }
 
                 this.filename = filename;
@@ -855,8 +852,7 @@ namespace tsfile2u
 
         private TcpReadData request(TsTcpClientServer.CONNECT_TYPE type, string message)
         {
-            byte[] data = TsTcpClientServer.string2byte(message);
-            return request(type, data);
+            return request(type, TsTcpClientServer.string2byte(message));
         }
 
         private TcpReadData request(TsTcpClientServer.CONNECT_TYPE type)
@@ -887,8 +883,7 @@ namespace tsfile2u
         }
         private bool sendData(TsTcpClientServer.CONNECT_TYPE type, string message)
         {
-            byte[] data = TsTcpClientServer.string2byte(message);
-            return sendData(type, data);
+            return sendData(type, TsTcpClientServer.string2byte(message));
         }
 
         private bool sendData(TsTcpClientServer.CONNECT_TYPE type)

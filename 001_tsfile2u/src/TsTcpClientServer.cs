@@ -225,8 +225,7 @@ namespace tsfile2u
         /// <returns></returns>
         internal TcpReadData request(CONNECT_TYPE type, string request)
         {
-            byte[] bRequest = string2byte(request);
-            return this.request(type, bRequest);
+            return this.request(type, string2byte(request));
         }
 
         internal TcpReadData request(CONNECT_TYPE type)
@@ -519,8 +518,7 @@ namespace tsfile2u
         }
         internal bool sendString(CONNECT_TYPE type, String message)
         {
-            byte[] data = string2byte(message);
-            return sendData(type, data);
+            return sendData(type, string2byte(message));
         }
 
         private bool Lock()

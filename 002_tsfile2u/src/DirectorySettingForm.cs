@@ -51,7 +51,7 @@ namespace tsfile2u
             TsRootDirectory equal_dir = clsRootDir.searchRootDir(tmp_dir.alias);
             // Compared by reference: finding the entry being edited under its own alias is not a
             // clash, so it can be saved without renaming.
-            if (equal_dir != null && ((object)equal_dir) != this.root_dir)
+            if (equal_dir != null && equal_dir != this.root_dir)
             {
                 MessageBox.Show("登録済みフォルダと同じ名前のフォルダは登録できません。");
                 txtAlias.Focus();

@@ -128,8 +128,7 @@ namespace tsfile2u
 			// yields "" rather than the caller's default. Values longer than 1023 characters are
 			// cut off by the API.
 			GetPrivateProfileString(lpAppName, lpKeyName, "", sb, (uint)sb.Capacity, lpFileName);
-			string value = sb.ToString();
-			return value;
+			return sb.ToString();
 		}
 		/// <summary>
 		/// ini値読込、文字列配列です。

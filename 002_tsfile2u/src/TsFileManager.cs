@@ -221,7 +221,7 @@ namespace tsfile2u
                 if (this.data == null || this.data.Length != data_size || CommonMethod.memcmp(total_bytes, sec_header_size, this.data, 0, data_size) != 0)
                 {
                     this.data = new byte[data_size];
-                    Array.Copy(total_bytes, sec_header_size, this.data, 0, (int)data_size);
+                    Array.Copy(total_bytes, sec_header_size, this.data, 0, data_size);
                     this.header = header_work;
                     this.change_count++;
                 }

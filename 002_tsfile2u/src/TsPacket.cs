@@ -82,15 +82,15 @@ namespace tsfile2u
 				// Packs the 33-bit base and 9-bit extension as base<<9 | extension. The 6 reserved
 				// bits in byte 10 are skipped, giving a 42-bit value.
 				long pcr = 0;
-				pcr		 = (long)buff[start+6];
-				pcr		 =((long)pcr<<8) + (long)buff[start+7];				
-				pcr		 =((long)pcr<<8) + (long)buff[start+8];				
-				pcr		 =((long)pcr<<8) + (long)buff[start+9];				
+				pcr		 = buff[start+6];
+				pcr		 =(pcr<<8) + buff[start+7];				
+				pcr		 =(pcr<<8) + buff[start+8];				
+				pcr		 =(pcr<<8) + buff[start+9];				
 				pcr		<<= 1;				
 				pcr		+= (uint)(buff[start+10] & 0x80) >> 7;				
 				pcr		<<= 9;				
 				pcr		+= (uint)(buff[start+10] & 0x01) << 8;				
-				pcr		+= (uint)buff[start+11];
+				pcr		+= buff[start+11];
 				return pcr;
 			}
 		}
@@ -114,7 +114,7 @@ namespace tsfile2u
 			// Scales the distance from base_pcr by 1/play_speed and shifts by minus_pcr. For
 			// example, with base 1000, received 3000, speed 2 and minus 0, the result is 2000. The
 			// mask keeps 42 bits so a negative result wraps.
-			long rewrited_pcr = ((long)(base_pcr - minus_pcr + (long)(recieved_pcr - base_pcr) / play_speed)) & 0x3ffffffffff;
+			long rewrited_pcr = ((long)(base_pcr - minus_pcr + (recieved_pcr - base_pcr) / play_speed)) & 0x3ffffffffff;
 
 			//再生速度補正してPCR値を書き換え
 			long _wk_pcr = rewrited_pcr;
@@ -151,17 +151,14 @@ namespace tsfile2u
 		/// </summary>
 		internal static long pcr2msec(long pcr_from, long pcr_to)
 		{
-			long	ret_msec = (((((pcr_to - pcr_from) >> 9) & 0x1ffffffff) / 90));
-			return	ret_msec;
+			return	(((((pcr_to - pcr_from) >> 9) & 0x1ffffffff) / 90));
 		}
 		
 		internal static long pcrAddMsec(long pcr_from, long msec)
 		{
 			// Builds a 90 kHz base count from the milliseconds and moves it above the 9 extension
-			// bits. The & binds before +, so only the shifted value is masked to 42 bits before it
-			// is added.
-			long	ret_pcr = (pcr_from + (long)((long)(msec * 90) << 9) & 0x3ffffffffff);
-			return	ret_pcr;
+			// bits. The + binds before &, so the sum is masked to 42 bits.
+			return	(pcr_from + ((msec * 90) << 9) & 0x3ffffffffff);
 		}
 		
 		/// <summary>
@@ -238,8 +235,7 @@ namespace tsfile2u
 						return 0;
 					}
 					
-					long pts_dts = getPtsDtsFromBytePosition(buff, start);
-					return pts_dts;
+					return getPtsDtsFromBytePosition(buff, start);
 				}
 			}
 			return 0;
@@ -252,7 +248,7 @@ namespace tsfile2u
 		{
 			// Takes the 3+15+15 timestamp bits out around the marker bits. The top 3 bits are
 			// placed at bit 30 (<<15 of bit 15), giving a 33-bit value.
-			long	sr = (
+			return (
 				 ((long)(uint)(
 				   (buff[pts_start+0]         & 0xE) << 14 |
 				   (buff[pts_start+1] & 0xFF)        <<  7 |
@@ -263,7 +259,6 @@ namespace tsfile2u
 				  (buff[pts_start+4] & 0xFF) >>   1
 				)
 			);
-			return sr;
 		}
 
 		/// <summary>
@@ -366,7 +361,7 @@ namespace tsfile2u
 		/// </summary>
 		internal static int getPid(byte[] buff, int start)
 		{
-			return (int)((uint)(buff[start+1] & 0x1f) << 8) + buff[start+2];
+			return ((buff[start+1] & 0x1f) << 8) + buff[start+2];
 		}
 		
 		/// <summary>
@@ -390,7 +385,7 @@ namespace tsfile2u
 		/// </summary>
 		internal static bool isError(byte[] buff, int start)
 		{
-			return (((int)((uint)buff[start+1] >> 7)) & 0x1) > 0;
+			return ((buff[start+1] >> 7) & 0x1) > 0;
 		}
 		
 		/// <summary>
@@ -398,7 +393,7 @@ namespace tsfile2u
 		/// </summary>
 		internal static bool isScramble(byte[] buff, int start)
 		{
-			return (((int)((uint)buff[start+3] >> 6)) & 0x3) > 0;
+			return ((buff[start+3] >> 6) & 0x3) > 0;
 		}
 
 		/// <summary>
@@ -406,7 +401,7 @@ namespace tsfile2u
 		/// </summary>
 		internal static bool getPayloadUnitStartIndicator(byte[] buff, int start)
 		{
-			return (((int)((uint)buff[start+1] >> 6)) & 0x1) > 0;
+			return ((buff[start+1] >> 6) & 0x1) > 0;
 		}
 
 		/// <summary>
@@ -679,7 +674,7 @@ namespace tsfile2u
 		}
 
 		private static DateTime mjd2date(uint mjd){
-			long yy=(long)mjd; int year=0; int month=0; int day=0;int k=0;
+			long yy=mjd; int year=0; int month=0; int day=0;int k=0;
 			int year_last = DateTime.Now.Year;
 			// The 16-bit MJD wraps. Each loop adds 65536 days until the year is within 100 years
 			// of the current one.

@@ -11,12 +11,10 @@ namespace tsfile2u {
 	class TsPacketUdpSender : TsPacketSender {
 		private UdpClient udp = new UdpClient();
 		internal override bool open() {
-			bool ret = true;
-			return ret;
+			return true;
 		}
 		internal override bool close() {
-			bool ret = true;
-			return ret;
+			return true;
 		}
 		protected override bool send(byte[] data, int size) {
 			try {

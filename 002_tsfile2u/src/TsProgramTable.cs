@@ -30,8 +30,8 @@ namespace tsfile2u {
 			last_pat_packet = new byte[320];
 			last_create_packet = new byte[320];
 			for(int i = 0; i < last_pat_packet.Length; i++) {
-				last_pat_packet[i] = (byte)0xff;
-				last_create_packet[i] = (byte)0xff;
+				last_pat_packet[i] = 0xff;
+				last_create_packet[i] = 0xff;
 			}
 		}
 

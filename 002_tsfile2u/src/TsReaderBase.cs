@@ -56,8 +56,7 @@ namespace tsfile2u
             internal int  length;
             internal void allocateEmpty(int size)
             {
-                byte[] tmp = new byte[size];
-                buffer = tmp;
+                buffer = new byte[size];
                 this.length = 0;
                 this.position = 0;
             }
@@ -309,8 +308,7 @@ namespace tsfile2u
                 if (this.startPcrtime > 0)
                 {
                     TimeSpan span = DateTime.Now.Subtract(this.startTime);
-                    int gap = (int)(this.getPlayPcrMsec(play_speed) - span.TotalMilliseconds);
-                    return gap;
+                    return (int)(this.getPlayPcrMsec(play_speed) - span.TotalMilliseconds);
                 }
                 else
                 {

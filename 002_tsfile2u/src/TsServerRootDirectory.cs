@@ -184,14 +184,12 @@ namespace tsfile2u
 			else if(dir.IndexOf("\\", index_child_dir_split+2) > 0)
 			{
 				//親ディレクトリ
-				string dir2 = dir.Substring(0, dir.LastIndexOf("\\"));
-				return dir2;
+				return dir.Substring(0, dir.LastIndexOf("\\"));
 			}
 			else if(dir.IndexOf("::")>0 && dir.IndexOf("::")<dir.Length-2)
 			{
 				//別名化されたフォルダのバックスラッシュ
-				string dir2 = dir.Substring(0, dir.LastIndexOf("::")+2);
-				return dir2;
+				return dir.Substring(0, dir.LastIndexOf("::")+2);
 			}
 
 			return "::";

@@ -756,13 +756,13 @@ namespace tsfile2u
                 return 0;
             }
             long value = data[start + 0];
-            value = (long)value << 8 | data[start + 1];
-            value = (long)value << 8 | data[start + 2];
-            value = (long)value << 8 | data[start + 3];
-            value = (long)value << 8 | data[start + 4];
-            value = (long)value << 8 | data[start + 5];
-            value = (long)value << 8 | data[start + 6];
-            value = (long)value << 8 | data[start + 7];
+            value = value << 8 | data[start + 1];
+            value = value << 8 | data[start + 2];
+            value = value << 8 | data[start + 3];
+            value = value << 8 | data[start + 4];
+            value = value << 8 | data[start + 5];
+            value = value << 8 | data[start + 6];
+            value = value << 8 | data[start + 7];
             return value;
         }
 
@@ -772,8 +772,7 @@ namespace tsfile2u
         /// </summary>
         internal static byte[] string2byte(string message)
         {
-            byte[] data = enc.GetBytes(message);
-            return data;
+            return enc.GetBytes(message);
         }
 
         /// <summary>
@@ -833,7 +832,7 @@ namespace tsfile2u
             {
                 if (request_type != response_type
                     && response_type != TsTcpClientServer.CONNECT_TYPE.ALIVE
-                    && (byte) request_type != (byte) TsTcpClientServer.CONNECT_TYPE.NONE)
+                    && request_type != TsTcpClientServer.CONNECT_TYPE.NONE)
                 {
                     return true;
                 }

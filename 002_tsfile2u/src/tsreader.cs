@@ -1425,8 +1425,7 @@ namespace tsfile2u
                     // while it records.
                     if (now_sec > getFullSec())
                     {
-                        int fileLen = getFullSec(getFileLength());
-                        if (now_sec > fileLen)
+                        if (now_sec > getFullSec(getFileLength()))
                         {
                             //リアルタイムファイルの場合は飛ばす
                             return;
